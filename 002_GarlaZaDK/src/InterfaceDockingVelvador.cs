@@ -1,0 +1,146 @@
+using HandyFrame;
+using HandyFrame.Interface;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+
+namespace GarlaZa.DK
+{
+    /// <summary>
+    /// Client for a third partner platform, covering production-data upload.
+    /// </summary>
+    public class InterfaceDockingVelvador
+    {
+        #region 上传生产数据
+
+        #region
+        public class ResultResponse
+        {
+            public int code { get; set; }
+            public string message { get; set; }
+            public object data { get; set; }
+        }
+        /// <summary>
+        /// Wrapper whose jsonStr property carries the payload, so the body sent is a JSON object
+        /// with one string field.
+        /// </summary>
+        public class RequestEntity
+        {
+            public string jsonStr { get; set; }
+        }
+
+        /// <summary>
+        /// The payload shape to be serialized into RequestEntity.jsonStr: app key, batch, and the
+        /// codes produced.
+        /// </summary>
+        public class UploadDataEntity
+        {
+            public string appKey { get; set; }
+            public string produceBatch { get; set; }
+            public List<UploadCodeEntity> data { get; set; }
+        }
+        public class UploadCodeEntity
+        {
+            public string productSn { get; set; }
+            public string qrCode { get; set; }
+            public string produceTime { get; set; }
+        }
+        #endregion
+
+        /// <summary>
+        /// 上传生产数据
+        /// </summary>
+        /// <param name="webserviceurl"></param>
+        /// <param name="entity"></param>
+        /// <param name="info"></param>
+        public static bool UpLoadProduction(string webserviceurl, RequestEntity entity, out string info)
+        {
+            // The return value is held in ret, which starts as false.
+            string url = webserviceurl + "/velvador-admin/produce/updateProductDate";
+            bool ret = false;
+            try
+            {
+                string s = JsonConvert.SerializeObject(entity);
+                // PostClient is async void and is not awaited. This line returns before the HTTP
+                // request completes, and exceptions raised inside it do not reach the catch block
+                // below.
+                PostClient(url, 10000, "application/json", s);
+                info = "";
+            }
+            catch (Exception e)
+            {
+                info = "上传生产数据失败," + e.Message;
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// Post客户端请求
+        /// </summary>
+        /// <param name="url">URI</param>
+        /// <param name="timeout">超时时间</param>
+        /// <param name="contentType">contentType值</param>
+        /// <param name="postString">Post值</param>
+        /// <returns></returns>
+        private async static void PostClient(string url, int timeout, string contentType, string postString)
+        {
+            // The content type is set explicitly on the content headers, replacing the default
+            // from StringContent.
+            HttpContent content = new StringContent(postString);
+            content.Headers.ContentType = new MediaTypeHeaderValue(contentType);
+            using (var client = new HttpClient())
+            {
+                // The timeout parameter is not applied to this HttpClient, so the client's default
+                // timeout governs the request.
+                var response = await client.PostAsync(url, content);
+                // A non-2xx status throws here, inside the async method rather than in the caller.
+                response.EnsureSuccessStatusCode();
+                var responseString = await response.Content.ReadAsStringAsync();
+            }
+        }
+
+        /// <summary>
+        /// Synchronous POST that sends a UTF-8 body and returns the reply body as UTF-8 text. A
+        /// non-success HTTP status makes GetResponse throw a WebException.
+        /// </summary>
+        public static string HttpRequestPostMethod(string url, int timeout, string contentType, string postString)
+        {
+            HttpWebResponse webResponse;
+            var webRequest = WebRequest.Create(url) as HttpWebRequest;
+            webRequest.Method = "POST";
+            webRequest.KeepAlive = true;
+            // Redirects are not followed. A 3xx reply is returned as is, with its own body.
+            webRequest.AllowAutoRedirect = false;
+            webRequest.Timeout = timeout;
+            if (!String.IsNullOrEmpty(contentType))
+            {
+                webRequest.ContentType = contentType;
+            }
+            byte[] bs = Encoding.UTF8.GetBytes(postString);
+            // ContentLength is the UTF-8 byte count, not the character count. For example, "中" is
+            // one character but 3 bytes.
+            webRequest.ContentLength = bs.Length;
+            Stream requestStream = webRequest.GetRequestStream();
+            requestStream.Write(bs, 0, bs.Length);
+            requestStream.Close();
+            string responseValue;
+            using (webResponse = webRequest.GetResponse() as HttpWebResponse)
+            {
+                StreamReader responseReader = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8);
+                responseValue = responseReader.ReadToEnd();
+                webResponse.Close();
+                responseReader.Close();
+            }
+            if (webRequest != null)
+                webRequest.Abort();
+            return responseValue;
+        }
+        #endregion
+
+    }
+}
