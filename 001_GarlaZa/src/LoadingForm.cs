@@ -161,7 +161,7 @@ namespace GarlaZa
             //判断是否有控件传入 若没有则获取主窗体
             if (control == null)
             {
-                control = System.Windows.Forms.Control.FromHandle(Process.GetCurrentProcess().MainWindowHandle);
+                control = System.Windows.Forms.Control.FromHandle(Process.GetCurrentProcess().MainWindowHandle) ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
             }
             // The work runs on a task. The dialog is only queued on the UI thread, so act can
             // start before the overlay appears and must marshal its own UI access.
@@ -204,7 +204,7 @@ namespace GarlaZa
             IsClose = flag;
             if (control == null)
             {
-                control = System.Windows.Forms.Control.FromHandle(Process.GetCurrentProcess().MainWindowHandle);
+                control = System.Windows.Forms.Control.FromHandle(Process.GetCurrentProcess().MainWindowHandle) ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
             }
             // Invoke blocks the caller until the UI thread has closed the form.
             control.Invoke(new Action(() =>

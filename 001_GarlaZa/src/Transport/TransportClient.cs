@@ -292,10 +292,11 @@ namespace GarlaZa.Transport
                         result.Result = false;
                         result.Symbol = "Send";
                         result.SendByte = sends;
+                        // Reset before sending, so a reply that comes back at once is not lost.
+                        ReceiveReset.Reset();
                         //发送数据
                         simpleClient.SendData(sends);
                         //等待响应
-                        ReceiveReset.Reset();
                         ReceiveReset.WaitOne(timeout);
                         if (result.Result)
                         {
