@@ -58,12 +58,6 @@ namespace GarlaZa.Reference
                 return;
             }
 
-            if (!UserHelper.CheckUserID(dTextBoxUserName.Text))
-            {
-                MessageBoxTips.Show("此用户名已经存在！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                return;
-            }
-
             if (dTextBoxPassword.Text != dTextBoxConfirmPwd.Text)
             {
                 MessageBoxTips.Show("两次密码不一致，请确认！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
