@@ -186,9 +186,9 @@ namespace GarlaZa
                 }
                 finally
                 {
-                    // The overlay is closed whether act finished or threw.
-                    if (Entity != null && !Entity.IsDisposed)
-                        Close(true, control);
+                    // The overlay is closed whether act finished or threw. Close reaches the
+                    // form on the UI thread, so no form is made on this worker thread.
+                    Close(true, control);
                 }
             }).Start();
         }

@@ -42,6 +42,32 @@ namespace GarlaZa.Tests
             timer.Start();
         }
 
+        /// <summary>
+        /// Answers the next message box with the button captioned button (its first button when
+        /// null), handing its text to seen.
+        /// </summary>
+        public static void Answer(Action<string> seen = null, string button = null)
+        {
+            WhenShown<MessageBoxForm>(box =>
+            {
+                seen?.Invoke(Find<Label>(box).Text);
+                if (button == null) box.AcceptButton.PerformClick();
+                else Click(box, button);
+            });
+        }
+
+        /// <summary>
+        /// Picks path in the next open-file dialog.
+        /// </summary>
+        public static void PickFile(string path)
+        {
+            WhenShown<Form>(dialog =>
+            {
+                Find<ComboBox>(dialog, c => c.DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox)).Text = path;
+                Click(dialog, "Open");
+            }, f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+        }
+
         public static T Find<T>(Control root, Func<T, bool> match = null) where T : Control
         {
             foreach (Control child in root.Controls)
