@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using GarlaZa.DB;
+using GarlaZa.Reference;
 using System.Data;
 using HandyFrame; using System.Data.SQLite;
 
