@@ -66,11 +66,10 @@ namespace GarlaZa.DK
             try
             {
                 string s = JsonConvert.SerializeObject(entity);
-                // PostClient is async void and is not awaited. This line returns before the HTTP
-                // request completes, and exceptions raised inside it do not reach the catch block
-                // below.
-                PostClient(url, 10000, "application/json", s);
-                info = "";
+                // The reply is read, so the call reports what the service answered.
+                ResultResponse result = JsonConvert.DeserializeObject<ResultResponse>(HttpRequestPostMethod(url, 10000, "application/json", s));
+                ret = result != null && result.code == 200;
+                info = result != null ? result.message : "接口反馈的数据有误!";
             }
             catch (Exception e)
             {

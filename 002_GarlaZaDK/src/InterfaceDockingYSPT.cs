@@ -171,10 +171,11 @@ namespace GarlaZa.DK
                 {
                     if (result.code == "200")
                     {
-                        return false;
+                        return true;
                     }
                     else
                     {
+                        info = result.message;
                         return false;
                     }
                 }
@@ -185,7 +186,6 @@ namespace GarlaZa.DK
             }
             catch (Exception ex)
             {
-                // Only an exception sets info here; the other branches leave it empty.
                 info = ex.Message;
                 return false;
             }

@@ -10,6 +10,14 @@ namespace DockingServer
         public List<ProductItem> Products { get; set; } = new List<ProductItem>();
         public List<PurchaseItem> Purchases { get; set; } = new List<PurchaseItem>();
         public List<WarehouseItem> Warehouses { get; set; } = new List<WarehouseItem>();
+        public List<CodeName> Teams { get; set; } = new List<CodeName>();
+        public List<CodeName> Agents { get; set; } = new List<CodeName>();
+        public List<CodeName> Boxes { get; set; } = new List<CodeName>();
+        public List<OrderItem> Orders { get; set; } = new List<OrderItem>();
+        /// <summary>
+        /// Log-ins: a client id or phone (Code) with its secret or password (Name).
+        /// </summary>
+        public List<CodeName> Accounts { get; set; } = new List<CodeName>();
 
         public static DockingData Load(string file)
         {
@@ -52,3 +60,27 @@ namespace DockingServer
         public string Secret { get; set; }
     }
 }
+
+    /// <summary>
+    /// A team, agent, box or account: its code and name.
+    /// </summary>
+    public class CodeName
+    {
+        public string Code { get; set; }
+        public string Name { get; set; }
+    }
+
+    /// <summary>
+    /// A production order, served for download and added by uploads.
+    /// </summary>
+    public class OrderItem
+    {
+        public string OrderNo { get; set; }
+        public string BatchNo { get; set; }
+        public string ProductCode { get; set; }
+        public string LineCode { get; set; }
+        public string TeamCode { get; set; }
+        public string PlanDate { get; set; }
+        public string PeriodDate { get; set; }
+        public int PlanNumber { get; set; }
+    }

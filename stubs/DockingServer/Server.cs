@@ -19,6 +19,10 @@ namespace DockingServer
         private readonly HttpListener listener = new HttpListener();
         private readonly Dictionary<string, Func<Request, object>> routes = new Dictionary<string, Func<Request, object>>();
         private readonly object sync = new object();
+        /// <summary>
+        /// Paths whose answers carry non-ASCII text as \u escapes.
+        /// </summary>
+        private readonly HashSet<string> escaped = new HashSet<string>();
 
         public Server(int port, DockingData data)
         {
@@ -28,6 +32,11 @@ namespace DockingServer
             AddGalvarix();
             AddZaldaria();
             AddElladex();
+            AddSyranix();
+            AddWelteno();
+            AddVeltevexAndEldeto();
+            AddVelvador();
+            AddYspt();
         }
 
         public DockingData Data { get; }
@@ -91,7 +100,7 @@ namespace DockingServer
                 {
                     object result;
                     lock (sync) result = route(request);
-                    text = result as string ?? JsonConvert.SerializeObject(result);
+                    text = result as string ?? JsonConvert.SerializeObject(result, escaped.Contains(context.Request.Url.AbsolutePath) ? new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeNonAscii } : new JsonSerializerSettings());
                 }
                 else
                 {

@@ -25,7 +25,12 @@ namespace GarlaZa.Tests
                     new ProductItem { Id = "P002", Name = "白酒", PackageSize = "500ml", RelationPackages = "2:1:1", PartnerId = "102", Series = "酒" }
                 },
                 Purchases = new List<PurchaseItem> { new PurchaseItem { Code = "WMS001", SiteCode = "S01", Sku = "P001", ProductName = "纯净水", Count = 10 } },
-                Warehouses = new List<WarehouseItem> { new WarehouseItem { Id = 1, SiteCode = "S01", Name = "一号仓" } }
+                Warehouses = new List<WarehouseItem> { new WarehouseItem { Id = 1, SiteCode = "S01", Name = "一号仓" } },
+                Teams = new List<CodeName> { new CodeName { Code = "T01", Name = "早班" } },
+                Agents = new List<CodeName> { new CodeName { Code = "A01", Name = "华东经销商" } },
+                Boxes = new List<CodeName> { new CodeName { Code = "BOX1", Name = "周转箱" } },
+                Orders = new List<OrderItem> { new OrderItem { OrderNo = "NO001", BatchNo = "B1", ProductCode = "P001", LineCode = "L01", TeamCode = "T01", PlanDate = "2026-01-01", PeriodDate = "2027-01-01", PlanNumber = 100 } },
+                Accounts = new List<CodeName> { new CodeName { Code = "client01", Name = "secret01" }, new CodeName { Code = "13800000000", Name = "pass01" } }
             });
             Server.Start();
         }
