@@ -205,8 +205,8 @@ namespace DSkin.Controls
         public DuiButton GoPageButton { get; } = new DuiButton();
         public DuiButton LastPageButton { get; } = new DuiButton();
         public DuiButton NextPageButton { get; } = new DuiButton();
-        public new ScrollBarStyle HScrollBar { get; } = new ScrollBarStyle();
-        public new ScrollBarStyle VScrollBar { get; } = new ScrollBarStyle();
+        public ScrollBarStyle HScrollBar { get; } = new ScrollBarStyle();
+        public ScrollBarStyle VScrollBar { get; } = new ScrollBarStyle();
 
         public void BeginInit() { }
         public void EndInit() { }

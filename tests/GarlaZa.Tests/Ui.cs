@@ -26,14 +26,15 @@ namespace GarlaZa.Tests
         }
 
         /// <summary>
-        /// Once a visible form of type T is open (e.g. inside a modal loop), acts on it once.
+        /// Once a visible form of type T is open and usable (no modal form above it, e.g. inside
+        /// a modal loop), acts on it once.
         /// </summary>
         public static void WhenShown<T>(Action<T> act, Func<T, bool> match = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && (match == null || match(f)));
+                var form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && f.Enabled && (match == null || match(f)));
                 if (form == null) return;
                 timer.Stop();
                 timer.Dispose();

@@ -76,14 +76,14 @@ namespace GarlaZa.Reference
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.dTextBoxId = AddField("产品代码：", 18);
+            this.dTextBoxId = DialogLayout.AddField(this, "产品代码：", 18);
             this.dTextBoxId.Enabled = false;
-            this.dTextBoxName = AddField("产品名称：", 68);
-            this.dTextBoxPackageSize = AddField("产品规格：", 118);
-            this.dTextBoxRelationPackages = AddField("包装关系：", 168);
-            this.dTextBoxDescription = AddField("备注：", 218);
-            AddButton("保存", 190, this.DButtonSave_Click);
-            AddButton("取消", 303, this.DButtonCancel_Click);
+            this.dTextBoxName = DialogLayout.AddField(this, "产品名称：", 68);
+            this.dTextBoxPackageSize = DialogLayout.AddField(this, "产品规格：", 118);
+            this.dTextBoxRelationPackages = DialogLayout.AddField(this, "包装关系：", 168);
+            this.dTextBoxDescription = DialogLayout.AddField(this, "备注：", 218);
+            DialogLayout.AddButton(this, "保存", 190, this.DButtonSave_Click);
+            DialogLayout.AddButton(this, "取消", 303, this.DButtonCancel_Click);
             this.ClientSize = new Size(425, 330);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MinimizeBox = false;
@@ -91,21 +91,6 @@ namespace GarlaZa.Reference
             this.Text = "修改产品";
             this.Load += new EventHandler(this.ProductModifyForm_Load);
             this.ResumeLayout(false);
-        }
-
-        private DSkinTextBox AddField(string caption, int top)
-        {
-            this.Controls.Add(new DSkinLabel { Text = caption, Font = new Font("微软雅黑", 12F), TextAlign = ContentAlignment.MiddleRight, Location = new Point(5, top + 5), Size = new Size(88, 24) });
-            DSkinTextBox textBox = new DSkinTextBox { Font = new Font("微软雅黑", 12F), Location = new Point(94, top), Size = new Size(306, 33) };
-            this.Controls.Add(textBox);
-            return textBox;
-        }
-
-        private void AddButton(string text, int left, EventHandler click)
-        {
-            DSkinButton button = new DSkinButton { Text = text, Font = new Font("微软雅黑", 12F), Location = new Point(left, 275), Size = new Size(100, 40) };
-            button.Click += click;
-            this.Controls.Add(button);
         }
     }
 }

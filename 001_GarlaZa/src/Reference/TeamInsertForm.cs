@@ -74,13 +74,13 @@ namespace GarlaZa.Reference
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.dTextBoxId = AddField("班组代码：", 18);
-            this.dTextBoxName = AddField("班组名称：", 68);
-            this.dTextBoxMember = AddField("班组成员：", 118);
-            this.dTextBoxDuration = AddField("班组时长：", 168);
-            this.dTextBoxRemarks = AddField("备注：", 218);
-            AddButton("保存", 190, this.DButtonSave_Click);
-            AddButton("取消", 303, this.DButtonCancel_Click);
+            this.dTextBoxId = DialogLayout.AddField(this, "班组代码：", 18);
+            this.dTextBoxName = DialogLayout.AddField(this, "班组名称：", 68);
+            this.dTextBoxMember = DialogLayout.AddField(this, "班组成员：", 118);
+            this.dTextBoxDuration = DialogLayout.AddField(this, "班组时长：", 168);
+            this.dTextBoxRemarks = DialogLayout.AddField(this, "备注：", 218);
+            DialogLayout.AddButton(this, "保存", 190, this.DButtonSave_Click);
+            DialogLayout.AddButton(this, "取消", 303, this.DButtonCancel_Click);
             this.ClientSize = new Size(425, 330);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MinimizeBox = false;
@@ -88,21 +88,6 @@ namespace GarlaZa.Reference
             this.Text = "新增班组";
             this.Load += new EventHandler(this.TeamInsertForm_Load);
             this.ResumeLayout(false);
-        }
-
-        private DSkinTextBox AddField(string caption, int top)
-        {
-            this.Controls.Add(new DSkinLabel { Text = caption, Font = new Font("微软雅黑", 12F), TextAlign = ContentAlignment.MiddleRight, Location = new Point(5, top + 5), Size = new Size(88, 24) });
-            DSkinTextBox textBox = new DSkinTextBox { Font = new Font("微软雅黑", 12F), Location = new Point(94, top), Size = new Size(306, 33) };
-            this.Controls.Add(textBox);
-            return textBox;
-        }
-
-        private void AddButton(string text, int left, EventHandler click)
-        {
-            DSkinButton button = new DSkinButton { Text = text, Font = new Font("微软雅黑", 12F), Location = new Point(left, 275), Size = new Size(100, 40) };
-            button.Click += click;
-            this.Controls.Add(button);
         }
     }
 }

@@ -3,28 +3,11 @@ using System;
 namespace GarlaZa.Model
 {
     /// <summary>
-    /// 工单: a row of GD_WorkOrder.
+    /// 工单: a row of GD_WorkOrder, whose columns are those of the work order sent over the
+    /// transport.
     /// </summary>
-    public class GD_WorkOrder
+    public class GD_WorkOrder : GarlaZa.Transport.InsertOrderEntity
     {
-        public string OrderSN { get; set; }
-        public string OrderNo { get; set; }
-        public string BatchNo { get; set; }
-        public string ProductCode { get; set; }
-        public string PackingRatio { get; set; }
-        public DateTime CreationDate { get; set; }
-        public DateTime ProduceDate { get; set; }
-        public DateTime ExpiredDate { get; set; }
-        public int ProduceType { get; set; }
-        public int PlanNumber { get; set; }
-        public int OrderState { get; set; }
-        public int HandleCount { get; set; }
-        public string CompanyCode { get; set; }
-        public string FactoryCode { get; set; }
-        public string ShopCode { get; set; }
-        public string LineCode { get; set; }
-        public string TeamCode { get; set; }
-        public string OtherAttribute { get; set; }
     }
 
     /// <summary>
