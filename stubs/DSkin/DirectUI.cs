@@ -156,23 +156,14 @@ namespace DSkin.DirectUI
     {
     }
 
+    /// <summary>
+    /// A button drawn as a framed label, which shows its text at any font size on Mono.
+    /// </summary>
     public class DuiButton : DuiBaseControl
     {
-        public DuiButton()
-        {
-            ((Button)Host).Click += (sender, e) => RaiseClick();
-        }
-
         protected override Control CreateHost()
         {
-            return new Button();
-        }
-
-        public new event EventHandler<DuiMouseEventArgs> MouseClick;
-
-        private void RaiseClick()
-        {
-            MouseClick?.Invoke(this, new DuiMouseEventArgs(new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+            return new Label { BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
         }
 
         public ButtonStyles ButtonStyle { get; set; }
@@ -183,7 +174,7 @@ namespace DSkin.DirectUI
         public bool AdaptImage { get; set; }
         public int Radius { get; set; }
         public TextRenderingHint TextRenderMode { get; set; }
-        public ContentAlignment TextAlign { get => ((Button)Host).TextAlign; set => ((Button)Host).TextAlign = value; }
+        public ContentAlignment TextAlign { get => ((Label)Host).TextAlign; set => ((Label)Host).TextAlign = value; }
     }
 
     /// <summary>

@@ -118,11 +118,11 @@ namespace GarlaZa.Tests
                     Ui.Answer(messages.Add);
                     Ui.Click(modify, "保存");
                 });
-                Ui.Find<Button>(grid.Controls[0], b => b.Text == "编辑").PerformClick();
+                Ui.Mouse(Ui.Find<Label>(grid.Controls[0], b => b.Text == "编辑"), "MouseClick");
                 edited = Rows(grid);
 
                 Ui.Answer(null, "是");
-                Ui.Find<Button>(grid.Controls[0], b => b.Text == "删除").PerformClick();
+                Ui.Mouse(Ui.Find<Label>(grid.Controls[0], b => b.Text == "删除"), "MouseClick");
                 Assert.Empty(grid.Rows);
 
                 ProductManager.DownLoadDataEvent += download;
@@ -168,14 +168,14 @@ namespace GarlaZa.Tests
                     Ui.Answer(messages.Add);
                     Ui.Click(modify, "保存");
                 });
-                Ui.Find<Button>(grid.Controls[0], b => b.Text == "编辑").PerformClick();
+                Ui.Mouse(Ui.Find<Label>(grid.Controls[0], b => b.Text == "编辑"), "MouseClick");
                 edited = Rows(grid);
                 WorkTeamManager.DownLoadDataEvent += download;
                 Ui.Click(screen, "下载");
                 WorkTeamManager.DownLoadDataEvent -= download;
                 downloaded = Rows(grid);
                 Ui.Answer(null, "是");
-                Ui.Find<Button>(grid.Controls[0], b => b.Text == "删除").PerformClick();
+                Ui.Mouse(Ui.Find<Label>(grid.Controls[0], b => b.Text == "删除"), "MouseClick");
                 Assert.Empty(grid.Rows);
                 screen.Close();
             });

@@ -115,14 +115,14 @@ namespace GarlaZa.Tests
                     Ui.Field<ComboBox>(modify, "dComboBoxAuthority").SelectedIndex = 2;
                     Ui.Click(modify, "保存");
                 });
-                Ui.Find<Button>(grid.Controls[1], b => b.Text == "编辑").PerformClick();
+                Ui.Mouse(Ui.Find<Label>(grid.Controls[1], b => b.Text == "编辑"), "MouseClick");
                 Assert.Equal("Admin:p2", UserHelper.GetUserModel("lisi").userAuthority + ":" + UserHelper.GetUserModel("lisi").userPwd);
 
                 Ui.WhenShown<MessageBoxForm>(box => Ui.Click(box, "否"));
-                Ui.Find<Button>(grid.Controls[1], b => b.Text == "删除").PerformClick();
+                Ui.Mouse(Ui.Find<Label>(grid.Controls[1], b => b.Text == "删除"), "MouseClick");
                 Assert.Equal(2, grid.Rows.Count);
                 Ui.WhenShown<MessageBoxForm>(box => Ui.Click(box, "是"));
-                Ui.Find<Button>(grid.Controls[1], b => b.Text == "删除").PerformClick();
+                Ui.Mouse(Ui.Find<Label>(grid.Controls[1], b => b.Text == "删除"), "MouseClick");
                 Assert.Equal(1, grid.Rows.Count);
                 screen.Close();
             });
