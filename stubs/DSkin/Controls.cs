@@ -11,13 +11,33 @@ namespace DSkin.Controls
 {
     public class DSkinLabel : Label
     {
+        public DSkinLabel()
+        {
+            BackColor = Color.Transparent;
+        }
+
         public TextRenderingHint TextRenderMode { get; set; }
     }
 
     public class DSkinButton : Button
     {
+        private Color baseColor;
+
         public bool AdaptImage { get; set; }
-        public Color BaseColor { get; set; }
+
+        /// <summary>
+        /// The button's colour.
+        /// </summary>
+        public Color BaseColor
+        {
+            get => baseColor;
+            set
+            {
+                baseColor = value;
+                if (!value.IsEmpty) BackColor = value;
+            }
+        }
+
         public Color ButtonBorderColor { get; set; }
         public int ButtonBorderWidth { get; set; }
         public Color HoverColor { get; set; }
@@ -83,6 +103,14 @@ namespace DSkin.Controls
         }
 
         public ControlBorders Borders { get; } = new ControlBorders();
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Borders.AllColor.IsEmpty) return;
+            using (var pen = new Pen(Borders.AllColor))
+                e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+        }
     }
 
     public class DCSkinComboBox : ComboBox

@@ -14,10 +14,31 @@ namespace DSkin.Forms
         public DSkinForm()
         {
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-            DUIControls = new DuiControlCollection(this);
+            DUIControls = new DuiControlCollection(null);
+            DUIControls.Changed += (sender, e) => Invalidate();
         }
 
+        /// <summary>
+        /// Elements painted on the form under its controls; those docked at the top are stacked
+        /// in the order they were added.
+        /// </summary>
         public DuiControlCollection DUIControls { get; }
+
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            base.OnPaintBackground(e);
+            int top = 0;
+            foreach (DuiBaseControl item in DUIControls)
+            {
+                if (!item.Visible) continue;
+                Rectangle bounds = item.Dock == DockStyle.Top ? new Rectangle(0, top, ClientSize.Width, item.Height) : new Rectangle(item.Location, item.Size);
+                if (item.Dock == DockStyle.Top) top += item.Height;
+                using (var brush = new SolidBrush(item.BackColor))
+                    e.Graphics.FillRectangle(brush, bounds);
+                if (item.BackgroundImage != null)
+                    e.Graphics.DrawImage(item.BackgroundImage, bounds);
+            }
+        }
 
         private Point? loadLocation;
 

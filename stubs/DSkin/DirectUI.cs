@@ -178,7 +178,8 @@ namespace DSkin.DirectUI
     }
 
     /// <summary>
-    /// Children of a Dui element or container; their controls join the owner's control.
+    /// Children of a Dui element or container; their controls join the owner's control, when
+    /// there is one (a form paints its own).
     /// </summary>
     public class DuiControlCollection : Collection<DuiBaseControl>
     {
@@ -206,7 +207,7 @@ namespace DSkin.DirectUI
         protected override void InsertItem(int index, DuiBaseControl item)
         {
             base.InsertItem(index, item);
-            owner.Controls.Add(item.Host);
+            owner?.Controls.Add(item.Host);
             item.VisibleChanged += OnChanged;
             OnChanged(this, EventArgs.Empty);
         }
@@ -228,7 +229,7 @@ namespace DSkin.DirectUI
         private void Drop(DuiBaseControl item)
         {
             item.VisibleChanged -= OnChanged;
-            owner.Controls.Remove(item.Host);
+            owner?.Controls.Remove(item.Host);
             item.Host.Dispose();
         }
 
