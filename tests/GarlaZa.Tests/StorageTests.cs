@@ -71,7 +71,7 @@ namespace GarlaZa.Tests
         }
 
         [Fact]
-        public void NamedStoreRefusesTheSameBatchTwice()
+        public void NamedStoreRefusesACancelledChoiceAndTheSameBatchTwice()
         {
             var host = new Form();
             host.Show();
@@ -80,10 +80,11 @@ namespace GarlaZa.Tests
             string path = CodeFile(store + ".txt", "ABCDEx0001", "ABCDEx0002");
             try
             {
+                Assert.False(Import(() => BarcodeStorage.ImportData(store, ','), null, messages));
                 Assert.True(Import(() => BarcodeStorage.ImportData(store, ','), path, messages));
                 Assert.True(Ui.WaitFor(() => BarcodeStorage.Exist(store, out int count) && count == 2));
                 Assert.False(Import(() => BarcodeStorage.ImportData(store, ','), path, messages));
-                Assert.Equal(new[] { "导入完成！", "导入失败,该批数据已经导入！" }, messages);
+                Assert.Equal(new[] { "取消选择码包文件,导入失败！", "导入完成！", "导入失败,该批数据已经导入！" }, messages);
                 BarcodeStorage.DeleteData(store);
             }
             finally

@@ -58,12 +58,13 @@ namespace GarlaZa.Tests
         }
 
         /// <summary>
-        /// Picks path in the next open-file dialog.
+        /// Picks path in the next open-file dialog, or cancels it when path is null.
         /// </summary>
         public static void PickFile(string path)
         {
             WhenShown<Form>(dialog =>
             {
+                if (path == null) { Click(dialog, "Cancel"); return; }
                 Find<ComboBox>(dialog, c => c.DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox)).Text = path;
                 Click(dialog, "Open");
             }, f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");

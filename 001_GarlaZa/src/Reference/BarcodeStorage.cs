@@ -315,9 +315,11 @@ namespace GarlaZa.Reference
                     // The log names the database file given by the caller, not the text file that
                     // was chosen.
                     RecordManager.LogInformation(string.Format("导入码包文件:{0};导入数量:{1}", fileName, values.Length));
+                    MessageBoxTips.Show("导入完成！");
+                    return true;
                 }
-                MessageBoxTips.Show("导入完成！");
-                return true;
+                MessageBoxTips.Show("取消选择码包文件,导入失败！");
+                return false;
             }
             catch (Exception ex)
             {
