@@ -77,6 +77,7 @@ namespace HandyDevice
         {
             var client = (Socket)state;
             var buffer = new byte[4096];
+            string error = null;
             try
             {
                 int count;
@@ -89,10 +90,13 @@ namespace HandyDevice
             }
             catch (Exception ex)
             {
-                ErrorEvent?.Invoke(client, ex.Message, -1);
+                error = ex.Message;
             }
+            // A socket that DeActive closed has left the list already and raises nothing.
+            lock (clients)
+                if (!clients.Remove(client)) return;
+            if (error != null) ErrorEvent?.Invoke(client, error, -1);
             DisconnectEvent?.Invoke(client);
-            lock (clients) clients.Remove(client);
             client.Close();
         }
     }

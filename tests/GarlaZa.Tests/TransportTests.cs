@@ -72,6 +72,38 @@ namespace GarlaZa.Tests
         }
 
         [Fact]
+        public void ARelationSentWhileTheServerIsDownArrivesOnceAfterItsRestart()
+        {
+            int port = FreePort();
+            var received = new BlockingCollection<TransportEntity>();
+            var server = new TransportServer(port);
+            server.DataEvent += entity => received.Add(entity);
+            server.Active();
+            string folder = "Queue" + Guid.NewGuid().ToString("N");
+            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Transfer", folder);
+            var client = new TransportClient("127.0.0.1", port);
+            client.OpenConnect(folder);
+            try
+            {
+                Assert.True(Ui.WaitFor(() => client.Connected));
+                server.DeActive();
+                client.TransferData(Relation("P-DOWN"));
+                System.Threading.Thread.Sleep(4000);
+                Assert.Single(Directory.GetFiles(dir));
+                server.Active();
+                Assert.True(received.TryTake(out var entity, 15000));
+                Assert.Equal("P-DOWN", ((JObject)entity.TransportData)["ParentCode"].ToString());
+                Assert.True(Ui.WaitFor(() => Directory.GetFiles(dir).Length == 0));
+                Assert.False(received.TryTake(out _, 4000));
+            }
+            finally
+            {
+                client.CloseConnect();
+                server.DeActive();
+            }
+        }
+
+        [Fact]
         public void AFileStaysQueuedUntilTheServerAcknowledges()
         {
             int port = FreePort();
