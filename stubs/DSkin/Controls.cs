@@ -116,6 +116,18 @@ namespace DSkin.Controls
     public class DCSkinComboBox : ComboBox
     {
         public string WaterText { get; set; }
+
+        /// <summary>
+        /// Owner-drawn items show their text, highlighted when selected.
+        /// </summary>
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index >= 0)
+                TextRenderer.DrawText(e.Graphics, GetItemText(Items[e.Index]), e.Font, e.Bounds, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+            e.DrawFocusRectangle();
+            base.OnDrawItem(e);
+        }
     }
 
     /// <summary>

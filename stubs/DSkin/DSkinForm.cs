@@ -1,5 +1,6 @@
 // Stand-in for DSkin.Forms.DSkinForm: a WinForms Form that accepts a translucent BackColor, shows
-// its DUIControls, and runs DoEffect steps on a timer. Caption and shadow settings are only held.
+// its caption text and its DUIControls, and runs DoEffect steps on a timer. Caption buttons and
+// shadow settings are only held.
 using System;
 using System.Drawing;
 using System.Drawing.Text;
@@ -37,6 +38,38 @@ namespace DSkin.Forms
                     e.Graphics.FillRectangle(brush, bounds);
                 if (item.BackgroundImage != null)
                     e.Graphics.DrawImage(item.BackgroundImage, bounds);
+            }
+        }
+
+        /// <summary>
+        /// The caption band: Text in CaptionFont, in CaptionColor where that reads on BackColor,
+        /// else in black or white.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (string.IsNullOrEmpty(Text)) return;
+            Color color = Math.Abs(CaptionColor.GetBrightness() - BackColor.GetBrightness()) >= 0.3f ? CaptionColor
+                : BackColor.GetBrightness() > 0.5f ? Color.Black : Color.White;
+            TextFormatFlags flags = TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | (CaptionCenter ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left);
+            TextRenderer.DrawText(e.Graphics, Text, CaptionFont ?? Font, new Rectangle(8, 0, ClientSize.Width - 16, CaptionHeight), color, flags);
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Docked content starts below the caption band.
+        /// </summary>
+        public override Rectangle DisplayRectangle
+        {
+            get
+            {
+                Rectangle area = base.DisplayRectangle;
+                return new Rectangle(area.X, area.Y + CaptionHeight, area.Width, area.Height - CaptionHeight);
             }
         }
 

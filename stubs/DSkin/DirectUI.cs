@@ -112,9 +112,20 @@ namespace DSkin.DirectUI
     {
         private bool autoHeight;
 
+        /// <summary>
+        /// Mono wraps a multiline box at the width it had before its window existed, so the text
+        /// is given again once the window is there.
+        /// </summary>
         protected override Control CreateHost()
         {
-            return new TextBox { BorderStyle = BorderStyle.None };
+            TextBox box = new TextBox { BorderStyle = BorderStyle.None };
+            box.HandleCreated += (sender, e) =>
+            {
+                string text = box.Text;
+                box.Text = "";
+                box.Text = text;
+            };
+            return box;
         }
 
         private TextBox Box => (TextBox)Host;

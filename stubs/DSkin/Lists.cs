@@ -1,6 +1,7 @@
 // Stand-in for DSkin.Controls.DSkinListBox and the DSkinGridList family. The list box shows its
-// Dui items one under another and scrolls; the grid draws its columns and rows (from DataSource
-// or added by hand) and places one instance of a column's CellTemplate in each row.
+// Dui items one under another and scrolls, placing only those in view; the grid draws its
+// columns and rows (from DataSource or added by hand) and places one instance of a column's
+// CellTemplate in each row.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -23,7 +24,7 @@ namespace DSkin.Controls
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             Controls.Add(content);
             Controls.Add(bar);
-            bar.ValueChanged += (sender, e) => content.Top = -bar.Value;
+            bar.ValueChanged += (sender, e) => LayoutItems();
             Items = new DuiControlCollection(content);
             Items.Changed += (sender, e) => LayoutItems();
         }
@@ -62,24 +63,37 @@ namespace DSkin.Controls
         }
 
         /// <summary>
-        /// Puts the visible items one under another; only those that moved are touched.
+        /// Puts the visible items one under another, offset by the scroll value. Only those in
+        /// view are shown, so no control grows past the height that can be painted; only what
+        /// changed is touched.
         /// </summary>
         private void LayoutItems()
         {
-            int y = 0;
+            int height = 0;
             foreach (var item in Items)
             {
-                if (!item.Visible) continue;
-                if (item.Location.Y != y || item.Location.X != 0) item.Location = new Point(0, y);
-                y += item.Height;
+                if (item.Visible) height += item.Height;
             }
-            contentHeight = y;
-            content.SetBounds(0, -bar.Value, Math.Max(0, ClientSize.Width - bar.Width), Math.Max(y, ClientSize.Height));
+            contentHeight = height;
+            content.SetBounds(0, 0, Math.Max(0, ClientSize.Width - bar.Width), ClientSize.Height);
             int end = EndOffset();
             bar.Enabled = end > 0;
             bar.LargeChange = Math.Max(1, ClientSize.Height);
             bar.Maximum = end + bar.LargeChange - 1;
-            if (bar.Value > end) bar.Value = end;
+            if (bar.Value > end)
+            {
+                // Lays the items out again through ValueChanged.
+                bar.Value = end;
+                return;
+            }
+            int y = -bar.Value;
+            foreach (var item in Items)
+            {
+                bool inView = item.Visible && y + item.Height > 0 && y < ClientSize.Height;
+                if (inView && (item.Location.Y != y || item.Location.X != 0)) item.Location = new Point(0, y);
+                if (item.Host.Visible != inView) item.Host.Visible = inView;
+                if (item.Visible) y += item.Height;
+            }
         }
     }
 

@@ -36,6 +36,12 @@ namespace GarlaZa.Tests
             {
                 captions = box.Controls.OfType<Button>().Select(b => b.Text).OrderBy(t => t).ToArray();
                 Assert.Equal("删除?", box.Text);
+                Assert.NotNull(Ui.Find<PictureBox>(box).Image);
+                using (var shot = new Bitmap(box.Width, box.Height))
+                {
+                    box.DrawToBitmap(shot, new Rectangle(Point.Empty, box.Size));
+                    Assert.Contains(Enumerable.Range(0, box.Width * 20), i => shot.GetPixel(i % box.Width, i / box.Width).GetBrightness() < 0.5f);
+                }
                 Ui.Click(box, "否");
             });
             Assert.Equal(DialogResult.No, MessageBoxTips.Show("确定删除?", "删除?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question));
@@ -122,24 +128,38 @@ namespace GarlaZa.Tests
         }
 
         [Fact]
-        public void LogsKeepTheNewestThousandRows()
+        public void LogsKeepTheNewestThousandRowsAndShowThem()
         {
             var listBox = new DSkinListBox();
             var host = ShowHost(listBox);
+            var errors = new List<Exception>();
+            ThreadExceptionEventHandler seen = (sender, e) => errors.Add(e.Exception);
+            Application.ThreadException += seen;
             try
             {
                 var logs = new ListBoxLogs(listBox);
                 for (int i = 0; i <= 1000; i++)
-                    logs.AddSubItems("10:00:" + i, "第" + i + "条", i == 1000 ? 4 : i % 4);
+                    logs.AddSubItems("10:00:" + i, "开始生产 WO-2024-01 第" + i + "条", i == 1000 ? 4 : i % 4);
+                host.Refresh();
+                Application.DoEvents();
+                Assert.Empty(errors);
                 Assert.Equal(1000, listBox.Items.Count);
                 Assert.Equal("10:00:1", listBox.Items[0].Tag);
                 var box = (DuiTextBox)listBox.Items[999].Controls[1];
                 Assert.Equal(Color.FromArgb(253, 92, 63), box.ForeColor);
                 Assert.Equal(25 + box.Height, listBox.Items[999].Height);
                 Assert.Equal(1d, listBox.Value, 2);
+                var newest = listBox.Items[999].Host;
+                Assert.True(newest.Visible && listBox.ClientRectangle.Contains(listBox.PointToClient(newest.PointToScreen(new Point(0, newest.Height - 1)))));
+                foreach (var row in new[] { listBox.Items[0], listBox.Items[999] })
+                {
+                    var text = (TextBox)row.Controls[1].Host;
+                    Assert.Equal(text.GetLineFromCharIndex(0), text.GetLineFromCharIndex(text.TextLength - 1));
+                }
             }
             finally
             {
+                Application.ThreadException -= seen;
                 host.Close();
             }
         }
