@@ -60,7 +60,20 @@ namespace GarlaZa.DK
             productID = productId;
             packingRatio = ratio;
             webserviceUrl = webserviceurl;
-            thread = new Thread(Job);
+            // An error ends the run as a failed one, so the host keeps running and is told.
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    Job();
+                }
+                catch (Exception ex)
+                {
+                    exitJob = false;
+                    MessageEvent?.Invoke(ex.Message);
+                    CompleteEvent?.Invoke("数据上传异常结束..");
+                }
+            });
             thread.Start();
         }
 
@@ -92,8 +105,8 @@ namespace GarlaZa.DK
                 if (ratios.Length == 2)
                 {
                     // With two parts, items per case is the first number divided by the second;
-                    // for example "12:1" gives 12. Integer division truncates, a zero divisor
-                    // throws, and a non-numeric part throws FormatException on the thread.
+                    // for example "12:1" gives 12. Integer division truncates, and a zero divisor
+                    // or a non-numeric part ends the run as a failed one.
                     Lv1GradePackageNumbers = Convert.ToInt32(ratios[0]) / Convert.ToInt32(ratios[1]);
                     MessageEvent?.Invoke("正在上传关联数据..");
                     // The product's Description must hold an integer, because it is sent as

@@ -52,7 +52,20 @@ namespace GarlaZa.DK
             orderNO = orderNo;
             productID = productId;
             webserviceUrl = webserviceurl;
-            thread = new Thread(Job);
+            // An error ends the run as a failed one, so the host keeps running and is told.
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    Job();
+                }
+                catch (Exception ex)
+                {
+                    exitJob = false;
+                    MessageEvent?.Invoke(ex.Message);
+                    CompleteEvent?.Invoke("数据上传异常结束..");
+                }
+            });
             thread.Start();
         }
 
@@ -218,7 +231,9 @@ namespace GarlaZa.DK
                     InterfaceDockingObbedor.PackingRelationEntity entity = new InterfaceDockingObbedor.PackingRelationEntity { MiddleCode = middles[i], Scale = "1:" + Lv2Ratio.ToString() + ":" + Lv1Ratio.ToString() };
                     //由中箱查询小箱
                     Model.SC_Lv1Lv2Table[] records = table2.GetModelList_FromStrWhere(" OrderSN='" + SqlText(orderSN) + "'  and UpLoadState!=1 and Lv2Code='" + SqlText(middles[i]) +"'");
-                    
+                    // As in UpLaodMethod, a carton whose pending item count differs from the
+                    // ratio, such as a partly filled one, is skipped and stays unmarked.
+                    if (records.Length == Lv1Ratio)
                     {
                         StringBuilder sb = new StringBuilder();
                         for (int j = 0; j < records.Length; j++)

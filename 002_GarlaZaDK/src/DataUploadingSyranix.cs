@@ -82,15 +82,28 @@ namespace GarlaZa.DK
             // The job runs on its own thread so the caller is not blocked; results reach the
             // caller only through MessageEvent and CompleteEvent, which are raised on this worker
             // thread.
-            thread = new Thread(Job);
-            thread.Start();            
+            // An error ends the run as a failed one, so the host keeps running and is told.
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    Job();
+                }
+                catch (Exception ex)
+                {
+                    exitJob = false;
+                    MessageEvent?.Invoke(ex.Message);
+                    CompleteEvent?.Invoke("数据上传异常结束..");
+                }
+            });
+            thread.Start();
         }
 
         //处理桌面程序
         private static void Job()
         {            
-            // Set true while the job runs and false on every exit path that returns normally, so
-            // callers can poll it; an exception inside Job leaves it true.
+            // Set true while the job runs and false on every exit path, so callers can poll it; an
+            // exception inside Job is reported by the thread started in StartHandle.
             exitJob = true;  
             Reference.ProductInfo productInfo = Reference.ProductManager.SelectDataById(productCode);
             // Single quotes are doubled so an order number containing a quote stays one literal in
@@ -113,7 +126,7 @@ namespace GarlaZa.DK
                 {
                     // Integer division, so "12:2" gives 6 and "5:2" gives 2; a zero second part
                     // throws DivideByZeroException and a non-numeric part throws FormatException,
-                    // neither of which is caught here.
+                    // both of which end the run as a failed one.
                     Lv1GradePackageNumbers = Convert.ToInt32(sub[0]) / Convert.ToInt32(sub[1]);
                     Lv2GradePackageNumbers = Convert.ToInt32(sub[0]) / Convert.ToInt32(sub[1]);
                     // Nothing is sent unless every check passes; on failure the details have

@@ -66,7 +66,20 @@ namespace GarlaZa.DK
             orderNO = orderNo;
             productID = productId;
             webserviceUrl = webserviceurl;
-            thread = new Thread(Job);
+            // An error ends the run as a failed one, so the host keeps running and is told.
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    Job();
+                }
+                catch (Exception ex)
+                {
+                    exitJob = false;
+                    MessageEvent?.Invoke(ex.Message);
+                    CompleteEvent?.Invoke("数据上传异常结束..");
+                }
+            });
             thread.Start();
         }
 

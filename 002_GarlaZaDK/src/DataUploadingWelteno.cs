@@ -65,7 +65,20 @@ namespace GarlaZa.DK
             orderNO = orderNo;
             productID = productId;
             webserviceUrl = webserviceurl;
-            thread = new Thread(Job);
+            // An error ends the run as a failed one, so the host keeps running and is told.
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    Job();
+                }
+                catch (Exception ex)
+                {
+                    exitJob = false;
+                    MessageEvent?.Invoke(ex.Message);
+                    CompleteEvent?.Invoke("数据上传异常结束..");
+                }
+            });
             thread.Start();
         }
 
@@ -90,8 +103,8 @@ namespace GarlaZa.DK
                     // The work order is sent before the code relations; its failure is reported
                     // but does not stop the relation upload.
                     UpLoadWorkOrder(gD_WorkOrder);
-                    // Integer division of the "a:b" ratio; a zero or non-numeric part throws and
-                    // is not caught.
+                    // Integer division of the "a:b" ratio; a zero or non-numeric part ends the run
+                    // as a failed one.
                     Lv1GradePackageNumbers = Convert.ToInt32(sub[0]) / Convert.ToInt32(sub[1]);
                     Lv2GradePackageNumbers = Convert.ToInt32(sub[0]) / Convert.ToInt32(sub[1]);
 
@@ -166,8 +179,9 @@ namespace GarlaZa.DK
             List<InterfaceDockingWelteno.UploadQrCodeCmd> uploadQrCodeCmds = new List<InterfaceDockingWelteno.UploadQrCodeCmd>();
             List<InterfaceDockingWelteno.UploadQrCodeCmd> uploadQrCodeCmdsBox = new List<InterfaceDockingWelteno.UploadQrCodeCmd>();
             // Lv2Code is the box now being collected, i20 counts the calls made, and i21 counts
-            // the items in the current box.
-            List<string> lv1Code = new List<string>(); string Lv2Code = "";int i20 = 0;int i21 = 0;
+            // the items in the current box. lv1Sent holds the items of accepted boxes, marked once
+            // the box records are accepted too.
+            List<string> lv1Code = new List<string>(); List<string> lv1Sent = new List<string>(); string Lv2Code = "";int i20 = 0;int i21 = 0;
             for (int i = 0; i < sC_Lv1Lv2s.Length; i++)
             {
                 Model.SC_Lv1Lv2Table item = sC_Lv1Lv2s[i];
@@ -182,23 +196,24 @@ namespace GarlaZa.DK
                     {
                         MessageEvent?.Invoke(string.Format("第{0}次数据上传成功..", i20));
                         // The box record is queued only when its items were accepted;
-                        // child_relation carries that box's item count.
+                        // child_relation carries that box's item count, and the rest comes from
+                        // the box's own last row, not from the next box's first.
                         uploadQrCodeCmdsBox.Add(new InterfaceDockingWelteno.UploadQrCodeCmd
                         {
-                            orderno = item.OrderNo,
-                            batchno = item.BatchNo,
-                            product_code = item.ProductCode,
+                            orderno = sC_Lv1Lv2s[i - 1].OrderNo,
+                            batchno = sC_Lv1Lv2s[i - 1].BatchNo,
+                            product_code = sC_Lv1Lv2s[i - 1].ProductCode,
                             qrcode = Lv2Code,
                             packing_unit_levle = 2,
                             child_relation = i21,
                             parent_qrcode = "",
                             create_user = "",
-                            produce_time = item.CodeDate.ToString("yyyy-MM-dd HH:mm:ss")
+                            produce_time = sC_Lv1Lv2s[i - 1].CodeDate.ToString("yyyy-MM-dd HH:mm:ss")
                         });
                         uploadQrCodeCmds.Clear();
                         if (lv1Code.Count > 0)
                         {//只对未上传的数据进行上传完标记
-                            new BLL.SC_Lv1Lv2Table(DBType).UpdateUpLoadStateByLv1Code(true, lv1Code);
+                            lv1Sent.AddRange(lv1Code);
                             lv1Code.Clear();
                         }
                     }
@@ -251,7 +266,7 @@ namespace GarlaZa.DK
                         uploadQrCodeCmds.Clear();
                         if (lv1Code.Count > 0)
                         {//只对未上传的数据进行上传完标记
-                            new BLL.SC_Lv1Lv2Table(DBType).UpdateUpLoadStateByLv1Code(true, lv1Code);
+                            lv1Sent.AddRange(lv1Code);
                             lv1Code.Clear();
                         }
                     }
@@ -263,13 +278,14 @@ namespace GarlaZa.DK
                     }
                 }
             }
-            // All accepted box records are sent in a single call at the end; a failure here is
-            // reported, but the items stay marked as sent.
+            // All accepted box records are sent in a single call at the end. Their items are marked
+            // as sent only when it succeeds, so after a failure the next run sends both again.
             if (uploadQrCodeCmdsBox.Count>0)
             {
                 if (InterfaceDockingWelteno.UpLoadProduction(webserviceUrl, uploadQrCodeCmdsBox.ToArray(), out string info))
                 {
                     MessageEvent?.Invoke(string.Format("箱码数据上传成功.."));
+                    new BLL.SC_Lv1Lv2Table(DBType).UpdateUpLoadStateByLv1Code(true, lv1Sent);
                 }
                 else
                 {

@@ -52,7 +52,20 @@ namespace GarlaZa.DK
             batchNO = batchNo;
             productID = productId;
             webserviceUrl = webserviceurl;
-            thread = new Thread(Job);
+            // An error ends the run as a failed one, so the host keeps running and is told.
+            thread = new Thread(() =>
+            {
+                try
+                {
+                    Job();
+                }
+                catch (Exception ex)
+                {
+                    exitJob = false;
+                    MessageEvent?.Invoke(ex.Message);
+                    CompleteEvent?.Invoke("数据上传异常结束..");
+                }
+            });
             thread.Start();
         }
 
@@ -165,16 +178,17 @@ namespace GarlaZa.DK
                     {
                         // SmallCode is a JSON array of item arrays, one per carton, aligned with
                         // the carton array in Code; for example [["a","b"],["c"]] with ["X","Y"].
+                        // Dates, order and batch come from the case's own last row.
                         InterfaceDockingZALDARIA.PackingRelationEntity entity = new InterfaceDockingZALDARIA.PackingRelationEntity()
                         {
                             SmallCode = Newtonsoft.Json.JsonConvert.SerializeObject(lv1codes.ToArray()),
                             Code = Newtonsoft.Json.JsonConvert.SerializeObject(lv2List.ToArray()),
                             ParentCode = lv3Code,
                             ProductCode = productID,                            
-                            CodeDate = tableInfo.CodeDate.ToString("yyyy-MM-dd HH:mm:ss"),
-                            ProduceDate = tableInfo.ProduceDate.ToString("yyyy-MM-dd HH:mm:ss"),
-                            OrderNo = tableInfo.OrderNo,
-                            input_batch_no= tableInfo.BatchNo
+                            CodeDate = records[i - 1].CodeDate.ToString("yyyy-MM-dd HH:mm:ss"),
+                            ProduceDate = records[i - 1].ProduceDate.ToString("yyyy-MM-dd HH:mm:ss"),
+                            OrderNo = records[i - 1].OrderNo,
+                            input_batch_no= records[i - 1].BatchNo
 
                         };
                         string backValue;
@@ -279,8 +293,9 @@ namespace GarlaZa.DK
                     {
                         lv3Code = tableInfo.Lv3Code;
                     }
-                    // A change of Lv3Code sends the previous case. Rows must be grouped by case,
-                    // or one case is sent in several parts.
+                    // A change of Lv3Code sends the previous case, with the dates, order and batch
+                    // of its own last row. Rows must be grouped by case, or one case is sent in
+                    // several parts.
                     if (lv3Code != tableInfo.Lv3Code)
                     {
                         InterfaceDockingZALDARIA.PackingRelationEntity entity = new InterfaceDockingZALDARIA.PackingRelationEntity()
@@ -289,10 +304,10 @@ namespace GarlaZa.DK
                             Code = Newtonsoft.Json.JsonConvert.SerializeObject(list.ToArray()),
                             ParentCode = lv3Code,
                             ProductCode = productID,                           
-                            CodeDate = tableInfo.CodeDate.ToString("yyyy-MM-dd HH:mm:ss"),
-                            ProduceDate = tableInfo.ProduceDate.ToString("yyyy-MM-dd HH:mm:ss"),
-                            OrderNo = tableInfo.OrderNo,
-                            input_batch_no = tableInfo.BatchNo
+                            CodeDate = records[i - 1].CodeDate.ToString("yyyy-MM-dd HH:mm:ss"),
+                            ProduceDate = records[i - 1].ProduceDate.ToString("yyyy-MM-dd HH:mm:ss"),
+                            OrderNo = records[i - 1].OrderNo,
+                            input_batch_no = records[i - 1].BatchNo
                         };
                         string backValue;
                         bool isSuccessful = InterfaceDockingZALDARIA.PackingRelation(webserviceUrl, entity, out backValue);

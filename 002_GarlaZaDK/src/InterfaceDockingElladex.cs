@@ -455,10 +455,9 @@ namespace GarlaZa.DK
         public class DeetailsData
         {
             /// <summary>
-            /// content is a single object here, while FindAllData.content is an array. A JSON array
-            /// in this field would fail to deserialize and go to the catch.
+            /// The page's records, an array as in FindAllData.content.
             /// </summary>
-            public DcontentData content { get; set; }
+            public DcontentData[] content { get; set; }
             public FpageableData pageable { get; set; }
             public int totalElements { get; set; }
             public bool last { get; set; }
@@ -548,10 +547,9 @@ namespace GarlaZa.DK
         public class CollectionData
         {
             /// <summary>
-            /// This is also a single object rather than an array, with the same deserialization
-            /// constraint as DeetailsData.content.
+            /// The page's records, an array as in DeetailsData.content.
             /// </summary>
-            public CcontentData content { get; set; }
+            public CcontentData[] content { get; set; }
             public FpageableData pageable { get; set; }
             public int totalElements { get; set; }
             public bool last { get; set; }

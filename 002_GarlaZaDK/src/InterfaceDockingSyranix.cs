@@ -113,11 +113,11 @@ namespace GarlaZa.DK
                         if (productResponse.page != null)
                         {
                             // When the server reports more items than fit in one page, the request
-                            // is repeated with limit set to totalCount. For example, totalCount
-                            // 250 with pageSize 20 leads to a second call with limit=250, which
-                            // returns every item in one list. Recursion ends only when a reply has
-                            // totalCount <= pageSize.
-                            if (productResponse.page.totalCount > productResponse.page.pageSize)
+                            // is repeated once with limit set to totalCount. For example,
+                            // totalCount 250 with pageSize 20 leads to a second call with
+                            // limit=250, which returns every item in one list. A server that caps
+                            // its page below that answers with the capped list.
+                            if (productResponse.page.totalCount > productResponse.page.pageSize && count < productResponse.page.totalCount)
                             {
                                 return Getproducts(webserviceurl, token, productResponse.page.totalCount, out products, out info);
                             }

@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace GarlaZa.DK
 {
@@ -86,7 +87,7 @@ namespace GarlaZa.DK
         /// <param name="contentType">contentType值</param>
         /// <param name="postString">Post值</param>
         /// <returns></returns>
-        private async static void PostClient(string url, int timeout, string contentType, string postString)
+        private async static Task PostClient(string url, int timeout, string contentType, string postString)
         {
             // The content type is set explicitly on the content headers, replacing the default
             // from StringContent.
@@ -94,10 +95,10 @@ namespace GarlaZa.DK
             content.Headers.ContentType = new MediaTypeHeaderValue(contentType);
             using (var client = new HttpClient())
             {
-                // The timeout parameter is not applied to this HttpClient, so the client's default
-                // timeout governs the request.
+                client.Timeout = TimeSpan.FromMilliseconds(timeout);
                 var response = await client.PostAsync(url, content);
-                // A non-2xx status throws here, inside the async method rather than in the caller.
+                // A non-2xx status throws here and faults the returned task, for the caller to
+                // await.
                 response.EnsureSuccessStatusCode();
                 var responseString = await response.Content.ReadAsStringAsync();
             }
@@ -124,9 +125,10 @@ namespace GarlaZa.DK
             // ContentLength is the UTF-8 byte count, not the character count. For example, "中" is
             // one character but 3 bytes.
             webRequest.ContentLength = bs.Length;
-            Stream requestStream = webRequest.GetRequestStream();
-            requestStream.Write(bs, 0, bs.Length);
-            requestStream.Close();
+            using (Stream requestStream = webRequest.GetRequestStream())
+            {
+                requestStream.Write(bs, 0, bs.Length);
+            }
             string responseValue;
             using (webResponse = webRequest.GetResponse() as HttpWebResponse)
             {

@@ -54,7 +54,7 @@ namespace GarlaZa.DK
                     {
                         // A "200" reply only counts as a login when it also carries a non-empty
                         // access_token; otherwise the service message is handed back.
-                        if (result.data != null && result.data.access_token.Length > 0)
+                        if (result.data != null && !string.IsNullOrEmpty(result.data.access_token))
                         {
                             // The token is returned to the caller and must be sent as the
                             // access_token header on every later request to this service.
@@ -75,7 +75,7 @@ namespace GarlaZa.DK
                 }
                 else
                 {
-                    info = result.message;
+                    info = "接口反馈的数据有误!";
                     return false;
                 }
             }
@@ -132,7 +132,7 @@ namespace GarlaZa.DK
                 }
                 else
                 {
-                    info = result.message;
+                    info = "接口反馈的数据有误!";
                     return null;
                 }
             }

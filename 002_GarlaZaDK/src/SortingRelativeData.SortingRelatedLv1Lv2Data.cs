@@ -82,7 +82,8 @@ namespace GarlaZa.DK
                 if (listHasCompleted.Count > 0)
                 {
                     //整理完成的数据修改数据状态为1
-                    UpdateHandleStateByLv2Code(listHasCompleted);
+                    if (!UpdateHandleStateByLv2Code(listHasCompleted))
+                        MessageEvent?.Invoke("修改整理状态失败.");
                     MessageEvent?.Invoke("数据整理结束,共整理了" + listHasCompleted.Count.ToString() + "箱");
                 }
                 else

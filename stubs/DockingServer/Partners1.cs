@@ -167,7 +167,7 @@ namespace DockingServer
                 var order = purchase(request);
                 if (order == null) return Elladex(false, "入库单不存在");
                 var data = JObject.FromObject(Page(int.Parse(request.Field("page")), int.Parse(request.Field("size")), 1));
-                data["content"] = JObject.FromObject(new { amount = order.Count, productName = order.ProductName, productCode = order.Sku, collectionNumber = Gathered(order.Code).Count });
+                data["content"] = JArray.FromObject(new[] { new { amount = order.Count, productName = order.ProductName, productCode = order.Sku, collectionNumber = Gathered(order.Code).Count } });
                 return Elladex(true, "成功", data);
             };
             routes["/production/collection"] = request =>
@@ -176,7 +176,7 @@ namespace DockingServer
                 string code = request.Field("barCode");
                 if (order == null || !Gathered(order.Code).Contains(code)) return Elladex(false, "未找到采集记录");
                 var data = JObject.FromObject(Page(int.Parse(request.Field("page")), int.Parse(request.Field("size")), 1));
-                data["content"] = JObject.FromObject(new { id = Gathered(order.Code).IndexOf(code) + 1, purchaseCode = order.Code, collectedCode = code, barCode = code, commodityName = order.ProductName, commodityBarCode = order.Sku, status = 1 });
+                data["content"] = JArray.FromObject(new[] { new { id = Gathered(order.Code).IndexOf(code) + 1, purchaseCode = order.Code, collectedCode = code, barCode = code, commodityName = order.ProductName, commodityBarCode = order.Sku, status = 1 } });
                 return Elladex(true, "成功", data);
             };
         }

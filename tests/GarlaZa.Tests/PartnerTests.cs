@@ -69,9 +69,9 @@ namespace GarlaZa.Tests
                 Assert.Equal("F1", all.content.Single().collectedCode);
                 Assert.Equal(2, all.totalPages);
                 Assert.True(Deetails(url, new DeetailsEntity { page = 0, size = 10, WMSPurchase = "WMS001" }, out var details, out info));
-                Assert.Equal(2, details.content.collectionNumber);
+                Assert.Equal(2, details.content.Single().collectionNumber);
                 Assert.True(Collection(url, new CollectionEntity { page = "0", size = "10", purchaseCode = "WMS001", barCode = "F3" }, out var collection, out info));
-                Assert.Equal("F3", collection.content.collectedCode);
+                Assert.Equal("F3", collection.content.Single().collectedCode);
                 Assert.False(Collection(url, new CollectionEntity { page = "0", size = "10", purchaseCode = "WMS001", barCode = "F2" }, out collection, out info));
                 Assert.True(Storage(url, new StorageEntity { siteCode = "S01", WMSPurchase = "WMS001", productSku = "P001" }, out info));
                 Assert.False(Storage(url, new StorageEntity { siteCode = "S02", WMSPurchase = "WMS001", productSku = "P001" }, out info));

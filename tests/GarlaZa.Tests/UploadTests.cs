@@ -22,18 +22,19 @@ namespace GarlaZa.Tests
                 SortingTests.Relation(db, "SC_Lv1Lv2Table", "I3", "M2");
                 var messages = Docking.Run(typeof(DataUploadingObbedor), () => DataUploadingObbedor.StartHandle("SN1", "NO1", "OB1", DBType.SQLite, docking.Url));
                 Assert.Equal("数据上传正常结束..", messages.Last());
+                // The partly filled carton M2 is left for a later run.
                 var sent = docking.Server.KeptAt("/api/DX/CollectMS");
-                Assert.Equal(new[] { "M1:I1,I2:1:1:2", "M2:I3:1:1:2" }, sent.Select(s => s["MiddleCode"] + ":" + s["SmallCode"] + ":" + s["Scale"]));
-                Assert.Equal(0, db.Scalar("select count(*) from SC_Lv1Lv2Table where UpLoadState!=1"));
+                Assert.Equal(new[] { "M1:I1,I2:1:1:2" }, sent.Select(s => s["MiddleCode"] + ":" + s["SmallCode"] + ":" + s["Scale"]));
+                Assert.Equal(1, db.Scalar("select count(*) from SC_Lv1Lv2Table where UpLoadState!=1"));
                 Docking.Run(typeof(DataUploadingObbedor), () => DataUploadingObbedor.StartHandle("SN1", "NO1", "OB1", DBType.SQLite, docking.Url));
-                Assert.Equal(2, docking.Server.KeptAt("/api/DX/CollectMS").Length);
+                Assert.Single(docking.Server.KeptAt("/api/DX/CollectMS"));
 
                 SortingTests.Relation(db, "SC_Lv1Lv2Table", "I4", "M3", "SN2");
                 SortingTests.Relation(db, "SC_Lv1Lv2Table", "I5", "M3", "SN2");
                 SortingTests.Relation(db, "SC_Lv1Lv2Table", "I6", "M4", "SN2");
                 DataUploadingObbedor.UpLaodMethod("SN2", "NO2", "OB1", DBType.SQLite, docking.Url);
                 Assert.Equal("M3", (string)docking.Server.KeptAt("/api/DX/CollectMS").Last()["MiddleCode"]);
-                Assert.Equal(1, db.Scalar("select count(*) from SC_Lv1Lv2Table where UpLoadState!=1"));
+                Assert.Equal(2, db.Scalar("select count(*) from SC_Lv1Lv2Table where UpLoadState!=1"));
             }
         }
 
@@ -68,6 +69,9 @@ namespace GarlaZa.Tests
 
                 messages = Docking.Run(typeof(DataUploadingGalvarix), () => DataUploadingGalvarix.StartHandle("SN1", "NO1", "BA1", "NOPE", "2:1", DBType.SQLite, docking.Url));
                 Assert.Equal(new[] { "系统中不存在此产品.NOPE", "数据上传异常结束.." }, messages);
+                messages = Docking.Run(typeof(DataUploadingGalvarix), () => DataUploadingGalvarix.StartHandle("SN1", "NO1", "BA1", "GA1", "2:0", DBType.SQLite, docking.Url));
+                Assert.Equal("数据上传异常结束..", messages.Last());
+                Assert.False(DataUploadingGalvarix.exitJob);
             }
         }
 
@@ -91,6 +95,10 @@ namespace GarlaZa.Tests
                 Assert.Equal(0, db.Scalar("select count(*) from SC_Lv2Lv3Table where UpLoadState!=1"));
                 Docking.Run(typeof(DataUploadingZALDARIA), () => DataUploadingZALDARIA.StartHandle("SN1", "NO1", "BA1", "P001", DBType.SQLite, docking.Url));
                 Assert.Single(docking.Server.KeptAt("/api/UploadLevel12"));
+                Docking.LocalProduct("P000", "2:0", "");
+                messages = Docking.Run(typeof(DataUploadingZALDARIA), () => DataUploadingZALDARIA.StartHandle("SN1", "NO1", "BA1", "P000", DBType.SQLite, docking.Url));
+                Assert.Equal("数据上传异常结束..", messages.Last());
+                Assert.False(DataUploadingZALDARIA.exitJob);
             }
         }
 

@@ -47,6 +47,11 @@ namespace GarlaZa.Tests
                 Assert.Contains("盒码:B5关联了2条", messages);
                 Assert.Equal("数据校验异常,请查看日志.", messages.Last());
                 Assert.Equal(2, docking.Server.KeptAt("/app/api/saveDataAcquisition").Length);
+
+                Docking.LocalProduct("SY0", "2:0", "101");
+                messages = Docking.Run(typeof(DataUploadingSyranix), () => DataUploadingSyranix.StartHandle("SN3", "BA1", "SY0", DBType.SQLite, docking.Url, token, "L01", false));
+                Assert.Equal("数据上传异常结束..", messages.Last());
+                Assert.False(DataUploadingSyranix.exitJob);
             }
         }
 
@@ -69,6 +74,34 @@ namespace GarlaZa.Tests
                 Assert.Equal(new[] { "I1>B1:1", "I2>B1:1", "I3>B2:1", "B1>:2", "B2>:2" }, codes.Select(c => c["qrcode"] + ">" + c["parent_qrcode"] + ":" + c["packing_unit_levle"]));
                 Assert.Equal(2, (int)codes[3]["child_relation"]);
                 Assert.Equal(0, db.Scalar("select count(*) from SC_Lv1Lv2Table where UpLoadState!=1"));
+
+                // When the box records are refused, the box's items stay unsent, so the next run
+                // sends both again.
+                Order(db, "SN2");
+                SortingTests.Relation(db, "SC_Lv1Lv2Table", "I4", "B3", "SN2");
+                db.Modify("update SC_Lv1Lv2Table set ProductCode='P001'");
+                var products = docking.Server.Data.Products.ToList();
+                DataUploadingWelteno.MessageEventHandler refuse = info => { if (info == "第1次数据上传成功..") docking.Server.Data.Products.Clear(); };
+                DataUploadingWelteno.MessageEvent += refuse;
+                try
+                {
+                    messages = Docking.Run(typeof(DataUploadingWelteno), () => DataUploadingWelteno.StartHandle("SN2", "NO-SN2", "P001", DBType.SQLite, docking.Url));
+                }
+                finally
+                {
+                    DataUploadingWelteno.MessageEvent -= refuse;
+                    docking.Server.Data.Products.AddRange(products);
+                }
+                Assert.Contains("箱码数据上传失败,原因为：码为空或产品不存在", messages);
+                Assert.Equal(1, db.Scalar("select count(*) from SC_Lv1Lv2Table where UpLoadState!=1"));
+                Docking.Run(typeof(DataUploadingWelteno), () => DataUploadingWelteno.StartHandle("SN2", "NO-SN2", "P001", DBType.SQLite, docking.Url));
+                Assert.Equal("B3>:2", docking.Server.KeptAt("/api/api/produce/uploadqrcode").Select(c => c["qrcode"] + ">" + c["parent_qrcode"] + ":" + c["packing_unit_levle"]).Last());
+                Assert.Equal(0, db.Scalar("select count(*) from SC_Lv1Lv2Table where UpLoadState!=1"));
+
+                Docking.LocalProduct("WE0", "2:0", "");
+                messages = Docking.Run(typeof(DataUploadingWelteno), () => DataUploadingWelteno.StartHandle("SN1", "NO-SN1", "WE0", DBType.SQLite, docking.Url));
+                Assert.Equal("数据上传异常结束..", messages.Last());
+                Assert.False(DataUploadingWelteno.exitJob);
             }
         }
 
@@ -88,6 +121,10 @@ namespace GarlaZa.Tests
                 Assert.Equal(new[] { "50", "1" }, batches.Select(b => (string)b["num"]));
                 Assert.Equal("NO-SN1/T01/P001", batches[0]["ddno"] + "/" + batches[0]["shdlid"] + "/" + batches[0]["proid"]);
                 Assert.Equal(0, db.Scalar("select count(*) from SC_Lv1Lv2Table where UpLoadState!=1"));
+                Docking.LocalProduct("VE0", "2:0", "");
+                messages = Docking.Run(typeof(DataUploadingVeltevex), () => DataUploadingVeltevex.StartHandle("SN1", "NO-SN1", "VE0", DBType.SQLite, docking.Url));
+                Assert.Equal("数据上传异常结束..", messages.Last());
+                Assert.False(DataUploadingVeltevex.exitJob);
             }
         }
     }
