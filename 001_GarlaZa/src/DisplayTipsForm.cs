@@ -46,8 +46,10 @@ namespace GarlaZa
             // An empty string returns before any sizing or drawing. A null string throws here.
             if (content.Length <= 0)
                 return;
+            // A font made here is disposed once the tip is drawn.
+            Font ownFont = null;
             if (font == null)
-                font = new Font("微软雅黑", 24);
+                font = ownFont = new Font("微软雅黑", 24);
             // A default Color means no colour was given, so blue is used.
             if (foreColor == new Color())
                 foreColor = Color.Blue;
@@ -64,6 +66,7 @@ namespace GarlaZa
                 height = Convert.ToInt32(sizeF.Height) + 5;
                 g.Dispose();
             }
+            bmp.Dispose();
             bmp =  new Bitmap(width, height);
             ClientSize = new Size(width, height);
             // An empty rectangle means the primary screen's working area.
@@ -85,11 +88,11 @@ namespace GarlaZa
                 if (frame)
                 {
                     //在完全透明的画布背景上填充半透明黑色背景
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(1, 255, 255, 255)), ClientRectangle);
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(120, Color.Black)), 1, 1, width - 2, height - 2);
+                    using (var brush = new SolidBrush(Color.FromArgb(1, 255, 255, 255))) g.FillRectangle(brush, ClientRectangle);
+                    using (var brush = new SolidBrush(Color.FromArgb(120, Color.Black))) g.FillRectangle(brush, 1, 1, width - 2, height - 2);
 
                     //中心边框
-                    g.DrawRectangle(new Pen(Color.FromArgb(224, 224, 224)), 2, 2, width - 4, height - 4);
+                    using (var pen = new Pen(Color.FromArgb(224, 224, 224))) g.DrawRectangle(pen, 2, 2, width - 4, height - 4);
                 }
 
                 //绘制文字
@@ -100,11 +103,13 @@ namespace GarlaZa
                 };
                 // Text is centred horizontally across the full width, starting 3 px down.
                 rect = new Rectangle(0, 3, width, height);
-                g.DrawString(content, font, new SolidBrush(Color.FromArgb(alpha, foreColor)), rect, sf);
+                using (var brush = new SolidBrush(Color.FromArgb(alpha, foreColor))) g.DrawString(content, font, brush, rect, sf);
 
                 g.Dispose();
             }
-            //显示绘制好的图片
+            ownFont?.Dispose();
+            //显示绘制好的图片，换下的上一张随即释放
+            BackgroundImage?.Dispose();
             BackgroundImage = (Bitmap)bmp.Clone();
             //释放内存中的bmp对象
             bmp.Dispose();

@@ -253,6 +253,9 @@ namespace GarlaZa
 
         private void ItemsMouseUp(object sender, MouseEventArgs e)
         {
+            // The row selected before loses its selection colour.
+            DuiBaseControl previous = dListBox.Items.Find(x => x.Tag.ToString() == SelectTag);
+            if (previous != null) previous.BackColor = Color.Transparent;
             SelectTag = ((DuiBaseControl)sender).Tag.ToString();
             ((DuiBaseControl)sender).BackColor = Color.FromArgb(200, 255, 255, 255);
         }

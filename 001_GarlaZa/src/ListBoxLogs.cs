@@ -25,13 +25,21 @@ namespace GarlaZa
             this.dListBox.InnerScrollBar.ArrowPressColor = Color.FromArgb(80, 0, 0, 0);
             this.dListBox.InnerScrollBar.Fillet = true;
 
-            // Every repaint forces the scroll value back to 1, so the view snaps to the end
-            // whenever the list invalidates, even after the user scrolls up.
+            // The first repaint after a new row keeps the view at the end; other repaints, such
+            // as a hover, leave the position the user scrolled to.
             this.dListBox.Invalidated += (sender, e) =>
             {
-                this.dListBox.Value = 1;
+                if (this.scrollToEnd)
+                {
+                    this.scrollToEnd = false;
+                    this.dListBox.Value = 1;
+                }
             };
         }
+        /// <summary>
+        /// Set by AddSubItems, cleared by the next repaint.
+        /// </summary>
+        private bool scrollToEnd;
         /// <summary>
         /// Marshals onto the list box's UI thread with Invoke, so it may be called from worker
         /// threads but blocks the caller until the item is added; the handle must already exist.
@@ -115,6 +123,7 @@ namespace GarlaZa
                 {
                     this.dListBox.Items.RemoveAt(0);
                 }
+                this.scrollToEnd = true;
                 this.dListBox.Value = 1;
             }));
         }
@@ -129,12 +138,11 @@ namespace GarlaZa
                 DuiBaseControl baseControl = this.dListBox.Items.Find(x => x.Tag.ToString() == key);
                 if (baseControl != null)
                 {
-                    // The cast targets DuiLabel, but only the text box carries the key as Tag, so
-                    // this yields null and no text is changed.
-                    DuiLabel label = baseControl.Controls.Find(y => y.Tag.ToString() == key) as DuiLabel;
-                    if (label != null)
+                    // Only the text box carries the key as Tag, so it is the one whose text changes.
+                    DuiTextBox textBox = baseControl.Controls.Find(y => y.Tag.ToString() == key) as DuiTextBox;
+                    if (textBox != null)
                     {
-                        label.Text = text;
+                        textBox.Text = text;
                     }
                 }
             }));
@@ -146,6 +154,9 @@ namespace GarlaZa
         string SelectTag = "";
         private void ItemsMouseUp(object sender, MouseEventArgs e)
         {
+            // The row selected before loses its selection colour.
+            DuiBaseControl previous = this.dListBox.Items.Find(x => x.Tag.ToString() == SelectTag);
+            if (previous != null) previous.BackColor = Color.Transparent;
             SelectTag = ((DuiBaseControl)sender).Tag.ToString();
             ((DuiBaseControl)sender).BackColor = Color.FromArgb(200, 255, 255, 255);
         }

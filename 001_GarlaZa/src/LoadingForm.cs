@@ -163,6 +163,9 @@ namespace GarlaZa
             {
                 control = System.Windows.Forms.Control.FromHandle(Process.GetCurrentProcess().MainWindowHandle) ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
             }
+            // A new overlay can only be closed once its work is done, so the guard is set again
+            // after the last overlay's Close(true, …).
+            IsClose = false;
             // The work runs on a task. The dialog is only queued on the UI thread, so act can
             // start before the overlay appears and must marshal its own UI access.
             new Task(() =>

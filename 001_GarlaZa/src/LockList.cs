@@ -10,8 +10,8 @@ namespace GarlaZa
     public class BarcodeLockList
     {
         /// <summary>
-        /// Every member except SortBy locks on this instance, so outside code that locks the same
-        /// object is serialized with these calls.
+        /// Every member locks on this instance, so outside code that locks the same object is
+        /// serialized with these calls.
         /// </summary>
         private readonly List<Param> paramList = new List<Param>();
 
@@ -35,9 +35,11 @@ namespace GarlaZa
         /// </summary>
         public Param[] SortBy()
         {
-            // Reads the list without taking the lock, so an Add, RemoveAt or Clear on another
-            // thread during the sort can throw or give a partial copy.
-            return paramList.OrderBy(x => x.DeviceId).ToArray();
+            // Sorted under the lock, so an Add, RemoveAt or Clear on another thread waits for it.
+            lock (this)
+            {
+                return paramList.OrderBy(x => x.DeviceId).ToArray();
+            }
         }
 
         public int Count()
@@ -145,9 +147,11 @@ namespace GarlaZa
 
         public Param[] SortBy()
         {
-            // Same unlocked read as in BarcodeLockList.SortBy; concurrent changes can make the
-            // sort throw.
-            return paramList.OrderBy(x => x.DeviceId).ToArray();
+            // Sorted under the lock, as in BarcodeLockList.SortBy.
+            lock (this)
+            {
+                return paramList.OrderBy(x => x.DeviceId).ToArray();
+            }
         }
 
         public int Count()

@@ -69,9 +69,11 @@ namespace GarlaZa
         /// <returns></returns>
         public Param[] SortBy()
         {
-            // Reads without the lock, so a concurrent Add or RemoveAt can make the enumeration
-            // throw.
-            return paramList.OrderBy(x => x.Value).ToArray();
+            // Sorted under the lock, so a concurrent Add or RemoveAt waits for it.
+            lock (this)
+            {
+                return paramList.OrderBy(x => x.Value).ToArray();
+            }
         }
         /// <summary>
         /// 取List 锁中的值

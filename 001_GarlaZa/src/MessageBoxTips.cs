@@ -58,8 +58,9 @@ namespace GarlaZa
                 {
                     Entity.Text = content;
                     Entity.StartPosition = FormStartPosition.Manual;
-                    // The owner's bounds are passed so the tips can be placed over it by hand.
-                    Rectangle rectangle = new Rectangle(control.Location, control.Size);
+                    // The owner's bounds on the screen are passed so the tips can be placed over it
+                    // by hand; a child control's Location is relative to its parent.
+                    Rectangle rectangle = control.Parent?.RectangleToScreen(control.Bounds) ?? new Rectangle(control.Location, control.Size);
                     Entity.DisplayTips(content, rectangle, font, color, alpha, middle, frame);
                     if (!Entity.Visible && !Entity.IsDisposed)
                     {

@@ -40,9 +40,8 @@ namespace GarlaZa
             {
                 if (this.Top > endTop)
                 {
-                    // The fade-in opacity here depends on the form height and working-area height,
-                    // not on Top.
-                    this.Opacity = 1 - (1d * (this.Height - endTop) / (perScreen.Height - this.Height - endTop));
+                    // Fades in as the form rises: 0 at the bottom of the working area, 1 at endTop.
+                    this.Opacity = 1 - (1d * (this.Top - endTop) / (perScreen.Height - endTop));
                     // Within 5 pixels the form snaps to its end position so the fifth-of-the-gap
                     // step cannot stall short of it.
                     if (this.Top - endTop < 5)
@@ -78,9 +77,8 @@ namespace GarlaZa
                 // 4 pixels of it.
                 if (this.Top < endTop - 4)
                 {
-                    // Opacity is endTop / Top, which is 1 or more while the form is above the
-                    // bottom.
-                    this.Opacity = 1d * endTop / this.Top;
+                    // Fades out as the form sinks: its height above the bottom over its own height.
+                    this.Opacity = 1d * (endTop - this.Top) / this.Height;
                     this.Top += (endTop - this.Top) / 5;
                     return true;
                 }

@@ -92,9 +92,9 @@ namespace GarlaZa
             msg.AppendLine("批次编号：" + BatchNo);
             msg.AppendLine("产品编号：" + ProductSeries);
             msg.AppendLine("产品代码：" + PRODUCT_ID);
-            // PRODUCT_NAME must not be null here or Length throws; a 20-character name prints its
-            // first 12 characters after the label and the remaining 8 on the next line.
-            if (PRODUCT_NAME.Length > 12)
+            // A null PRODUCT_NAME prints an empty name; a 20-character name prints its first 12
+            // characters after the label and the remaining 8 on the next line.
+            if (PRODUCT_NAME?.Length > 12)
             {
                 msg.AppendLine("产品名称：" + PRODUCT_NAME.Substring(0, 12));
                 msg.AppendLine(PRODUCT_NAME.Substring(12, PRODUCT_NAME.Length - 12));

@@ -68,6 +68,8 @@ namespace GarlaZa.Tests
             var ids = new ComboBox();
             ProductManager.LoadId(ids, "Id like 'Q%'");
             Assert.Equal(new[] { "Q4" }, ids.Items.Cast<string>());
+            TypeAhead(ids, "P3");
+            Assert.Equal(new[] { "P3" }, ids.Items.Cast<string>());
 
             var view = new ListView();
             Assert.True(ProductManager.LoadData(view));

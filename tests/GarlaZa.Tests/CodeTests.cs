@@ -60,6 +60,39 @@ namespace GarlaZa.Tests
         }
 
         [Fact]
+        public void FailedLoadsAndSavesAreReportedAndLeaveNoLockBehind()
+        {
+            string name = "Repeat" + Guid.NewGuid().ToString("N") + ".txt";
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+            using (var check = new CheckingRepeatObject(name))
+            {
+                Assert.False(check.Checking("N1", out string info));
+                Assert.StartsWith("验证出现问题:", info);
+                Directory.CreateDirectory(path);
+                Assert.False(check.Loading());
+                Directory.Delete(path);
+                Assert.True(check.Loading());
+                Assert.True(check.InsertData("N2", out info));
+            }
+
+            File.WriteAllLines(path, Enumerable.Range(0, 300).Select(i => "L" + i));
+            using (var check = new CheckingRepeatObject(name))
+            using (var pump = new System.Windows.Forms.Control())
+            {
+                pump.CreateControl();
+                bool? saved = null;
+                string info = null;
+                // A UI event that the load pumps saves a code while the load still fills the lists.
+                pump.BeginInvoke((Action)(() => saved = check.InsertData("NEW", out info)));
+                Assert.True(check.Loading());
+                Assert.False(saved);
+                Assert.StartsWith("插入失败,", info);
+                Assert.True(check.InsertData("NEW", out info));
+                Assert.False(check.Checking("L299", out info));
+            }
+        }
+
+        [Fact]
         public void GeneratorsGiveCodesOfTheirLayout()
         {
             Assert.Equal(12 + 3, ConventionCode.GetLevelBlendCode1("L01").Length);
@@ -77,6 +110,7 @@ namespace GarlaZa.Tests
             Assert.Equal(19 + 2, ConventionCode.GetSaltHexCode("S1").Length);
             string check = ConventionCode.GenerateCheckCode(12);
             Assert.Matches("^[0-9A-Z]{12}$", check);
+            Assert.Equal(36, ConventionCode.GenerateCheckCode(3000).Distinct().Count());
             foreach (var code in new[] { WeltenoRawCode.GetLevelPureCode1("W1", 16), WeltenoRawCode.GetLevelPureCode2("W1", 16), WeltenoRawCode.GetLevelPureCode3("W1", 16) })
             {
                 Assert.Equal(16, code.Length);

@@ -142,6 +142,12 @@ namespace GarlaZa.Tests
             Assert.Equal(50, order.PlanNumber);
             Assert.Equal(new DateTime(2026, 3, 1), order.ProduceDate);
             Assert.Null(new BLL.GD_WorkOrder(DBType.SQLite).GetCodeModels_FromStrWhere(" OrderSN='none'"));
+            var rows = new System.Data.DataTable();
+            rows.Columns.Add("Code");
+            rows.Columns.Add("Team");
+            rows.Rows.Add("S'1", DBNull.Value);
+            Assert.Equal(1, db.MultyUpdateOrDelete("update GD_WorkOrder set TeamCode=@Team where OrderSN=@Code", new List<SQLiteParameter> { db.CreateMapParameter("@Team", "Team"), db.CreateMapParameter("@Code", "Code") }, rows));
+            Assert.Equal(1, db.Scalar("select count(*) from GD_WorkOrder where TeamCode is null"));
 
             var cases = new BLL.SC_Lv2Lv3Table(DBType.SQLite);
             Assert.Equal(new[] { "C1", "C2", "C2" }, cases.GetModelList_FromStrWhere(" OrderSN='SN1' and UpLoadState!=1").Select(r => r.Lv3Code));

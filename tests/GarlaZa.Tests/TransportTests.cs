@@ -4,6 +4,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -112,16 +113,23 @@ namespace GarlaZa.Tests
             string folder = "Queue" + Guid.NewGuid().ToString("N");
             var client = new TransportClient("127.0.0.1", port);
             client.OpenConnect(folder);
-            client.TransferData(new TransportEntity { Type = TransportType.InsertOrder, TransportData = new InsertOrderEntity { OrderSN = "SN9" } });
+            var big = Relation("P-BIG");
+            ((InsertRelationEntity)big.TransportData).SubCode = Enumerable.Range(0, 600).Select(i => "S" + i.ToString("D19")).ToArray();
+            client.TransferData(big);
             try
             {
                 using (var peer = listener.AcceptSocket())
                 {
-                    var buffer = new byte[4096];
-                    int count = peer.Receive(buffer);
-                    Assert.Equal(0x02, buffer[0]);
-                    Assert.Equal(0x0D, buffer[count - 1]);
-                    Assert.Contains("SN9", Encoding.UTF8.GetString(buffer, 1, count - 2));
+                    peer.ReceiveTimeout = 10000;
+                    // A relation of over 10 KB comes whole in one frame.
+                    string first = Frame(peer);
+                    Assert.True(first.Length > 12000);
+                    Assert.EndsWith("S0000000000000000599\"],\"ParentCode\":\"P-BIG\"", first.Substring(0, first.IndexOf(",\"OrderSN")));
+                    // A work order queued while the relation waits for its answer goes to the head;
+                    // the answer takes the relation off the queue, not the work order.
+                    client.TransferData(new TransportEntity { Type = TransportType.InsertOrder, TransportData = new InsertOrderEntity { OrderSN = "SN9" } });
+                    peer.Send(new byte[] { 0x02, 0x03, 0x0D });
+                    Assert.Contains("SN9", Frame(peer));
                     peer.Send(new byte[] { 0x02, 0x15, 0x0D });
                     System.Threading.Thread.Sleep(500);
                     Assert.Single(Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Transfer", folder)));
@@ -132,6 +140,19 @@ namespace GarlaZa.Tests
                 client.CloseConnect();
                 listener.Stop();
             }
+        }
+
+        /// <summary>
+        /// The payload of the next frame a peer receives.
+        /// </summary>
+        private static string Frame(Socket peer)
+        {
+            var frame = new MemoryStream();
+            var buffer = new byte[4096];
+            while (frame.Length == 0 || frame.GetBuffer()[frame.Length - 1] != 0x0D)
+                frame.Write(buffer, 0, peer.Receive(buffer));
+            Assert.Equal(0x02, frame.GetBuffer()[0]);
+            return Encoding.UTF8.GetString(frame.GetBuffer(), 1, (int)frame.Length - 2);
         }
 
         [Fact]

@@ -84,11 +84,13 @@ namespace GarlaZa.Tests
         {
             FreshUsers();
             string[] listed = null, afterAdd = null, refusals = new string[2];
+            string shownPassword = null;
             Ui.WhenShown<LoginForm>(login => LogIn(login, "Super", "super"));
             Ui.WhenShown<UserManageForm>(screen =>
             {
                 var grid = Ui.Find<DSkinGridList>(screen);
                 listed = grid.Rows.Select(r => r.Cells[0].Text + "/" + r.Cells[2].Text).ToArray();
+                shownPassword = grid.Rows[0].Cells[1].Text;
 
                 Ui.WhenShown<UserInsertForm>(insert =>
                 {
@@ -129,6 +131,7 @@ namespace GarlaZa.Tests
             UserManager.UserManagment();
 
             Assert.Equal(new[] { "Super/超级管理员" }, listed);
+            Assert.Equal("******", shownPassword);
             Assert.Equal(new[] { "Super/超级管理员", "lisi/操作员" }, afterAdd);
             Assert.Equal(new[] { "此用户名已经存在！", "用户名和密码不能有特殊字符#和^" }, refusals);
             UserHelper.GetUser();

@@ -73,6 +73,18 @@ namespace GarlaZa.Tests
                 Assert.True(Ui.WaitFor(() => ran && !Application.OpenForms.OfType<LoadingForm>().Any()));
                 Assert.True(coveredWhileRunning);
 
+                // A later overlay cannot be closed by hand before its work is done either.
+                coveredWhileRunning = ran = false;
+                Ui.WhenShown<LoadingForm>(overlay => overlay.Close());
+                MessageBoxTips.Processing(() =>
+                {
+                    Thread.Sleep(800);
+                    coveredWhileRunning = Application.OpenForms.OfType<LoadingForm>().Any(f => f.Visible);
+                    ran = true;
+                });
+                Assert.True(Ui.WaitFor(() => ran && !Application.OpenForms.OfType<LoadingForm>().Any()));
+                Assert.True(coveredWhileRunning);
+
                 MessageBoxTips.ShowPictrues(new List<Image> { new Bitmap(4, 4), new Bitmap(8, 8) }, 5);
                 Assert.Equal(new Size(8, 8), Ui.Find<PictureBox>(MessageBoxTips.BorwsePictrue).Image.Size);
                 MessageBoxTips.BorwsePictrue.Close();
@@ -89,9 +101,8 @@ namespace GarlaZa.Tests
             var note = new NotificationForm("新工单");
             note.Show();
             int endTop = Screen.PrimaryScreen.WorkingArea.Height - note.Height;
-            Assert.True(Ui.WaitFor(() => note.Top == endTop, 5000));
+            Assert.True(Ui.WaitFor(() => note.Top == endTop && note.Opacity == 1d, 5000));
             Assert.Equal(Screen.PrimaryScreen.WorkingArea.Width - note.Width, note.Left);
-            Assert.Equal(1d, note.Opacity);
             Ui.Click(note, "我知道了");
             Assert.True(Ui.WaitFor(() => note.IsDisposed, 5000));
         }
@@ -156,6 +167,15 @@ namespace GarlaZa.Tests
                     var text = (TextBox)row.Controls[1].Host;
                     Assert.Equal(text.GetLineFromCharIndex(0), text.GetLineFromCharIndex(text.TextLength - 1));
                 }
+
+                logs.SetSubItems("10:00:999", "已改");
+                Assert.Equal("已改", listBox.Items[998].Controls[1].Text);
+                // Only the repaint after a new row goes back to the end; a later one, such as a
+                // hover's, keeps where the user scrolled to.
+                listBox.Invalidate();
+                listBox.Value = 0;
+                listBox.Invalidate();
+                Assert.Equal(0d, listBox.Value);
             }
             finally
             {

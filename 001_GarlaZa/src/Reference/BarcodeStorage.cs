@@ -221,10 +221,11 @@ namespace GarlaZa.Reference
                         {
                             string[] strArr = values[i].Split(interval);
                             // Field j goes into column j in the order DataCode, Content1 to
-                            // Content4, Printed. Missing trailing fields stay empty, and Printed
-                            // stays False unless a sixth field is given.
+                            // Content4, Printed. Missing trailing fields stay empty, Printed
+                            // stays False unless a sixth field is given, and fields past the
+                            // sixth are left out.
                             string[] defaultValues = new string[] { "", "", "", "", "", "False" };
-                            for (int j = 0; j < strArr.Length; j++)
+                            for (int j = 0; j < strArr.Length && j < defaultValues.Length; j++)
                             {
                                 defaultValues[j] = strArr[j];
                             }
@@ -304,7 +305,7 @@ namespace GarlaZa.Reference
                         {
                             string[] strArr = values[i].Split(interval);
                             string[] defaultValues = new string[] { "", "", "", "", "", "False" };
-                            for (int j = 0; j < strArr.Length; j++)
+                            for (int j = 0; j < strArr.Length && j < defaultValues.Length; j++)
                             {
                                 defaultValues[j] = strArr[j];
                             }

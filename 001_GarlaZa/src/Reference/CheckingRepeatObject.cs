@@ -83,15 +83,19 @@ namespace GarlaZa.Reference
 		/// <summary>
 		/// Reads the file into both lists, keeping only the newest maxRecords non-blank lines. When
 		/// the file held more, it is deleted and rewritten with the kept lines. Returns false and
-		/// sets Message on any exception.
+		/// sets Message on any exception, with no lock left held. The lists are filled under the
+		/// write lock, so a save made while the load pumps messages fails instead of being taken.
 		/// </summary>
 		public bool Loading()
 		{
 			bool result;
 			bool flag = false;
+			// Whether this call holds the write lock, so only its own lock is released on error.
+			bool locked = false;
 			try
 			{
-				this.lockSlim.EnterReadLock();
+				this.lockSlim.EnterWriteLock();
+				locked = true;
 				if (this.fileStream == null)
 				{
 					this.fileStream = new TextFileStream(this.filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
@@ -132,9 +136,10 @@ namespace GarlaZa.Reference
 					// it sorted.
 					this.dataArrayList.Sort();
 				}
-				// The read lock is released before the file is disposed and deleted, because the
-				// rewrite takes the write lock.
-				this.lockSlim.ExitReadLock();
+				// The lock is released before the file is disposed and deleted; the rewrite takes it
+				// again.
+				this.lockSlim.ExitWriteLock();
+				locked = false;
 				if (flag)
 				{
 					if (this.fileStream != null)
@@ -148,6 +153,7 @@ namespace GarlaZa.Reference
 						File.Delete(this.filePath);
 					}
 					this.lockSlim.EnterWriteLock();
+					locked = true;
 					this.fileStream = new TextFileStream(this.filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
 					this.dataArrayList.Clear();
 					foreach (string text2 in this.codeArrayList)
@@ -160,6 +166,7 @@ namespace GarlaZa.Reference
 					}
 					this.dataArrayList.Sort();
 					this.lockSlim.ExitWriteLock();
+					locked = false;
 				}
 				result = true;
 			}
@@ -167,6 +174,13 @@ namespace GarlaZa.Reference
 			{
 				this.Message = ex.Message;
 				result = false;
+			}
+			finally
+			{
+				if (locked)
+				{
+					this.lockSlim.ExitWriteLock();
+				}
 			}
 			return result;
 		}
@@ -177,6 +191,7 @@ namespace GarlaZa.Reference
 			{
 				this.fileStream.Dispose();
 			}
+			this.lockSlim.Dispose();
 		}
 
 		/// <summary>
@@ -225,7 +240,8 @@ namespace GarlaZa.Reference
 			}
 			else
 			{
-				if (this.Insert(data, num) < 0)
+				// Insert gives -1 for the first code of an empty list, and -2 only on error.
+				if (this.Insert(data, num) == -2)
 				{
 					info = "插入失败," + this.Message;
 					result = false;
@@ -311,8 +327,8 @@ namespace GarlaZa.Reference
 				}
 				else if (save)
 				{
-					result = -1;
-					this.Insert(data, num);
+					// A code that could not be saved is reported as an error, not as new.
+					result = this.Insert(data, num) == -2 ? -2 : -1;
 				}
 				else
 				{
@@ -402,11 +418,13 @@ namespace GarlaZa.Reference
 
 		/// <summary>
 		/// Puts the code into the sorted list at index, appends it to the file, and adds it to
-		/// codeArrayList. Returns index, or -2 on error.
+		/// codeArrayList. Returns index, or -2 on error, with the code taken out of the sorted list
+		/// again.
 		/// </summary>
 		private int Insert(string data, int index)
 		{
 			int result;
+			bool locked = false;
 			try
 			{
 				if (index >= 0)
@@ -427,6 +445,7 @@ namespace GarlaZa.Reference
 				// The sorted-list insert above runs outside the write lock. Only the file write
 				// and codeArrayList are covered by it.
 				this.lockSlim.EnterWriteLock();
+				locked = true;
 				this.fileStream.WriteLine(data);
 				this.codeArrayList.Add(data);
 				if (this.codeArrayList.Count > this.maxRecords)
@@ -438,11 +457,15 @@ namespace GarlaZa.Reference
 			catch (Exception ex)
 			{
 				this.Message = ex.Message;
+				this.dataArrayList.Remove(data);
 				result = -2;
 			}
 			finally
 			{
-				this.lockSlim.ExitWriteLock();
+				if (locked)
+				{
+					this.lockSlim.ExitWriteLock();
+				}
 			}
 			return result;
 		}
@@ -454,6 +477,7 @@ namespace GarlaZa.Reference
 		private bool Reload(bool flag = false)
 		{
 			bool result;
+			bool locked = false;
 			try
 			{
 				if (flag)
@@ -472,6 +496,7 @@ namespace GarlaZa.Reference
 					File.Delete(this.filePath);
 				}
 				this.lockSlim.EnterWriteLock();
+				locked = true;
 				this.fileStream = new TextFileStream(this.filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
 				foreach (string text in this.codeArrayList)
 				{
@@ -491,7 +516,10 @@ namespace GarlaZa.Reference
 			}
 			finally
 			{
-				this.lockSlim.ExitWriteLock();
+				if (locked)
+				{
+					this.lockSlim.ExitWriteLock();
+				}
 			}
 			return result;
 		}

@@ -918,9 +918,9 @@ namespace GarlaZa.Reference
 
                 for (Int32 j = 0; j < h; j++)
                 {
-                    // Each character sums two Guid bytes and takes the result modulo 35, which
-                    // selects indexes 0 to 34 of chars.
-                    char_MD5[j] = chars[(array[j] + array[h + j]) % 35];//为了更改随机数
+                    // Each character sums two Guid bytes and takes the result modulo 36, which
+                    // selects any of the 36 chars.
+                    char_MD5[j] = chars[(array[j] + array[h + j]) % 36];//为了更改随机数
                 }
                 str += char_MD5.Aggregate(current, (acc, r) => acc + r);
             }
@@ -986,17 +986,18 @@ namespace GarlaZa.Reference
             {
                 char code2;
                 int num = NextSecureInt();
-                // The parity of the random value chooses between a digit and an uppercase letter.
-                // 65 is 'A', so num % 26 maps to 'A' to 'Z'.
+                // The parity of the random value chooses between a digit and an uppercase letter,
+                // and the rest of it (num / 2) picks which one. 65 is 'A', so num / 2 % 26 maps to
+                // 'A' to 'Z'.
                 if (num % 2 == 0)
                 {
                     //数字Chr（48+Rnd（1-10）内的值）
-                    code2 = Convert.ToChar(48 + (ushort)(num % (10)));
+                    code2 = Convert.ToChar(48 + (ushort)(num / 2 % (10)));
                 }
                 else
                 {
                     //字母Chr（65+Rnd（1-26）内的值）
-                    code2 = Convert.ToChar(65 + (ushort)(num % (26)));
+                    code2 = Convert.ToChar(65 + (ushort)(num / 2 % (26)));
                 }
                 str += code2.ToString();
             }

@@ -370,7 +370,8 @@ namespace GarlaZa.Reference
 
 		/// <summary>
 		/// Runs the command once per row, loading every parameter from its SourceColumn as a
-		/// string. Returns the total rows affected. Any failure rolls back every row.
+		/// string, or as NULL where the cell is null. Returns the total rows affected. Any failure
+		/// rolls back every row.
 		/// </summary>
 		public int MultyUpdateOrDelete(string sql, List<SQLiteParameter> pars, DataTable dt)
 		{
@@ -401,7 +402,8 @@ namespace GarlaZa.Reference
 				{
 					for (int j = 0; j < sQLiteCommand.Parameters.Count; j++)
 					{
-						sQLiteCommand.Parameters[j].Value = dt.Rows[i][sQLiteCommand.Parameters[j].SourceColumn].ToString();
+						object value = dt.Rows[i][sQLiteCommand.Parameters[j].SourceColumn];
+						sQLiteCommand.Parameters[j].Value = value == DBNull.Value ? value : value.ToString();
 					}
 					num += sQLiteCommand.ExecuteNonQuery();
 					i++;

@@ -64,6 +64,12 @@ namespace GarlaZa.Reference
             {
                 MessageBoxTips.Show("添加成功！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
+            else
+            {
+                // A failed save keeps the dialog open with what was typed.
+                MessageBoxTips.Show("添加失败！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
+            }
 
             this.DialogResult = DialogResult.OK;
 

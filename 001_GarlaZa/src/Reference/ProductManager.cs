@@ -149,8 +149,8 @@ namespace GarlaZa.Reference
                             info.OtherField3 = row["OtherField3"].ToString();
                             info.OtherField4 = row["OtherField4"].ToString();
                             info.OtherField5 = row["OtherField5"].ToString();
-                            // Search results are listed as "Id Name", separated by a single space.
-                            comb.Items.Add(info.Id + " " + info.Name);
+                            // Search results are listed as bare Ids, like the rest of the box.
+                            comb.Items.Add(info.Id);
                         }
                         // Puts the caret after the typed text so the next keystroke is added at
                         // the end instead of replacing a selection.

@@ -65,6 +65,12 @@ namespace GarlaZa.Reference
             {
                 MessageBoxTips.Show("修改成功！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
+            else
+            {
+                // A failed save keeps the dialog open with what was typed.
+                MessageBoxTips.Show("修改失败！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
+            }
             this.DialogResult = DialogResult.OK;
         }
 

@@ -40,6 +40,10 @@ namespace GarlaZa.Reference {
 
             if (WorkTeamManager.Update(info)) {
                 MessageBoxTips.Show("修改成功！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            } else {
+                // A failed save keeps the dialog open with what was typed.
+                MessageBoxTips.Show("修改失败！", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
             }
 
             this.DialogResult = DialogResult.OK;

@@ -125,6 +125,7 @@ namespace GarlaZa.Reference
             // HKEY_LOCAL_MACHINE, which needs write access there.
             RegistryKey rkSubKey = rkRoot.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion");
             Object obj = rkSubKey.GetValue(keyName);
+            rkSubKey.Close();
 
             //数据处理
             if (obj == null)
@@ -154,8 +155,7 @@ namespace GarlaZa.Reference
 
             //注册表操作完成关闭接口
             rkSubKey.Close();
-            // Both handles are closed after each write. ReadRegister does not close its own
-            // handle.
+            // Both handles are closed after each write.
             rkRoot.Close();
 
             return true;

@@ -80,7 +80,8 @@ namespace GarlaZa.Reference
         DataRow row = datas.NewRow();
 
         row[0] = item.userID;
-        row[1] = item.userPwd;
+        // The grid shows a mask, never the stored password.
+        row[1] = "******";
         row[2] = item.userAuthority.GetDescription();
 
 
@@ -118,7 +119,7 @@ namespace GarlaZa.Reference
         });
       }
       
-      if (datas != null && datas.Rows.Count > 0)
+      if (datas != null)
       {
         this.dGridListData.DataSource = datas;
       }

@@ -162,7 +162,7 @@ namespace GarlaZa.Reference
                             info.Member = row["Member"].ToString();
                             info.Duration = row["Duration"].ToString();
                             info.Remarks = row["Remarks"].ToString();
-                            box.Items.Add(info.Id + " " + info.Name);
+                            box.Items.Add(info.Id);
                         }
                         // Refilling the items can move the caret. This puts it back after the
                         // typed text so typing continues.

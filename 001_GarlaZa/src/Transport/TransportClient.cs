@@ -64,8 +64,7 @@ namespace GarlaZa.Transport
 
         #region 通讯报文接收
         /// <summary>
-        /// Caps both the incoming frame buffer and the outgoing packet; an outgoing payload longer
-        /// than bufferSize minus 2 bytes overflows the array and throws.
+        /// Caps the incoming frame buffer; an outgoing packet is sized to its payload.
         /// </summary>
         private readonly int bufferSize = 10 * 1024;
         private byte[] buffer;
@@ -246,9 +245,10 @@ namespace GarlaZa.Transport
         /// </summary>
         private void SendData()
         {
-            // fileList is read and changed here without taking its lock, while TransferData
-            // inserts under the lock from other threads.
-            int count = fileList.Count;
+            // fileList is read and changed under its lock, as TransferData inserts into it from
+            // other threads.
+            int count;
+            lock (fileList) count = fileList.Count;
             if (count <= 0) return;
             // At most 30 files are tried per burst, which bounds one burst by 30 timeouts in the
             // worst case.
@@ -260,8 +260,10 @@ namespace GarlaZa.Transport
                     string str = "";
                     // Always works on the head of the queue; a file is removed only after an
                     // Ackfix reply or when its content is empty or missing, so a failing file is
-                    // retried and blocks those behind it.
-                    string file = fileList[0];
+                    // retried and blocks those behind it. It is removed by name, since a work
+                    // order may have been put at the head while it was being sent.
+                    string file;
+                    lock (fileList) file = fileList[0];
                     if (File.Exists(file))
                     {
                         StreamReader reader = new StreamReader(file);
@@ -271,13 +273,13 @@ namespace GarlaZa.Transport
                     DebugHelper.WriteLine("本地对服务端[{0}]上传数据:{1}", HostInfo, str);
                     if (!string.IsNullOrEmpty(str))
                     {
-                        //组包处理
-                        Byte[] bytes = new Byte[bufferSize];
-                        int index = 0;
-                        bytes[index] = Prefix; index++;
                         // With Unicode set the JSON text is converted by GetUnicodeByString before
                         // UTF-8 encoding, so the server must expect that form.
                         if (Unicode) str = str.GetUnicodeByString();
+                        //组包处理
+                        Byte[] bytes = new Byte[System.Text.Encoding.UTF8.GetByteCount(str) + 2];
+                        int index = 0;
+                        bytes[index] = Prefix; index++;
                         foreach (var item in System.Text.Encoding.UTF8.GetBytes(str))
                         {
                             bytes[index] = item; index++;
@@ -305,7 +307,7 @@ namespace GarlaZa.Transport
                             if (result.ReadByte.Length == 1 && result.ReadByte[0] == Ackfix)
                             {
                                 DebugHelper.WriteLine("本地对服务端[{0}]上传数据成功!", HostInfo);
-                                fileList.RemoveAt(0);
+                                lock (fileList) fileList.Remove(file);
                                 Thread.Sleep(5);
                                 try
                                 {
@@ -322,7 +324,7 @@ namespace GarlaZa.Transport
                     else
                     {
                         // A missing or empty file is dropped from the queue without being sent.
-                        fileList.RemoveAt(0);
+                        lock (fileList) fileList.Remove(file);
                         Thread.Sleep(5);
                         File.Delete(file);
                         continue;
