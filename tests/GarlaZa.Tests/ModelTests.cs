@@ -54,6 +54,25 @@ namespace GarlaZa.Tests
 
             var flag = new IntLockPara { Value = 3 };
             Assert.Equal(3, flag.Value);
+
+            // SortBy takes the lock too, so a list that another thread changes sorts whole.
+            var values = new IntLockList();
+            var devices = new BarcodeDataList();
+            var writer = new System.Threading.Thread(() =>
+            {
+                for (int i = 0; i < 200000; i++)
+                {
+                    values.Add(new IntLockList.Param { Value = i });
+                    devices.Add(new BarcodeDataList.Param { DeviceId = i });
+                    if (i % 50 == 49) { values.Clear(); devices.Clear(); }
+                }
+            });
+            writer.Start();
+            while (writer.IsAlive)
+            {
+                Assert.DoesNotContain(null, values.SortBy());
+                Assert.DoesNotContain(null, devices.SortBy());
+            }
         }
 
         [Fact]
