@@ -64,13 +64,11 @@ namespace GarlaZa.Reference
 		{
 			get
 			{
-				return string.Format("CheckingRepeat:{0},CodeArrayCount:{1},DataArrayCount:{2},TempArrayCount:{3}", new object[]
-				{
+				return string.Format("CheckingRepeat:{0},CodeArrayCount:{1},DataArrayCount:{2},TempArrayCount:{3}",
 					this.fileName,
 					this.codeArrayList.Count,
 					this.dataArrayList.Count,
-					this.tempArrayList.Count
-				});
+					this.tempArrayList.Count);
 			}
 		}
 
@@ -89,7 +87,7 @@ namespace GarlaZa.Reference
 		public bool Loading()
 		{
 			bool result;
-			bool flag = false;
+			bool trimmed = false;
 			// Whether this call holds the write lock, so only its own lock is released on error.
 			bool locked = false;
 			try
@@ -104,16 +102,16 @@ namespace GarlaZa.Reference
 				this.dataArrayList.Clear();
 				if (File.Exists(this.filePath))
 				{
-					string[] array = this.fileStream.ReadAllLines();
-					int num = 0;
+					string[] lines = this.fileStream.ReadAllLines();
+					int start = 0;
 					// Example: 5,000,010 lines with maxRecords 5,000,000 start reading at index
 					// 10, so the first 10 lines are dropped.
-					if (array.Length > this.maxRecords)
+					if (lines.Length > this.maxRecords)
 					{
-						num = array.Length - this.maxRecords;
-						flag = true;
+						start = lines.Length - this.maxRecords;
+						trimmed = true;
 					}
-					for (int i = num; i < array.Length; i++)
+					for (int i = start; i < lines.Length; i++)
 					{
 						// Pumps the UI message loop every 100 lines so a long load does not freeze
 						// the form.
@@ -121,11 +119,11 @@ namespace GarlaZa.Reference
 						{
 							Application.DoEvents();
 						}
-						string text = array[i].Trim();
-						if (text.Length > 0)
+						string code = lines[i].Trim();
+						if (code.Length > 0)
 						{
-							this.dataArrayList.Add(text);
-							this.codeArrayList.Add(text);
+							this.dataArrayList.Add(code);
+							this.codeArrayList.Add(code);
 							if (this.codeArrayList.Count > this.maxRecords)
 							{
 								this.codeArrayList.RemoveAt(0);
@@ -140,7 +138,7 @@ namespace GarlaZa.Reference
 				// again.
 				this.lockSlim.ExitWriteLock();
 				locked = false;
-				if (flag)
+				if (trimmed)
 				{
 					if (this.fileStream != null)
 					{
@@ -156,13 +154,13 @@ namespace GarlaZa.Reference
 					locked = true;
 					this.fileStream = new TextFileStream(this.filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
 					this.dataArrayList.Clear();
-					foreach (string text2 in this.codeArrayList)
+					foreach (string code in this.codeArrayList)
 					{
 						if (this.fileStream != null)
 						{
-							this.fileStream.WriteLine(text2);
+							this.fileStream.WriteLine(code);
 						}
-						this.dataArrayList.Add(text2);
+						this.dataArrayList.Add(code);
 					}
 					this.dataArrayList.Sort();
 					this.lockSlim.ExitWriteLock();
@@ -205,16 +203,16 @@ namespace GarlaZa.Reference
 				info = string.Format("长度有误,应为{0}位。", length);
 				return false;
 			}
-			int num = this.Checking(data, save);
+			int index = this.Checking(data, save);
 			bool result;
-			if (num > -1)
+			if (index > -1)
 			{
 				// Non-negative means a duplicate was found, either in the saved list or in the
 				// temp list.
 				info = "验证失败,已存在";
 				result = false;
 			}
-			else if (num == -1)
+			else if (index == -1)
 			{
 				info = "验证通过";
 				result = true;
@@ -230,10 +228,9 @@ namespace GarlaZa.Reference
 
 		public bool InsertData(string data, out string info)
 		{
-			bool flag;
-			int num = this.Lookup(data, out flag);
+			int index = this.Lookup(data, out bool found);
 			bool result;
-			if (flag)
+			if (found)
 			{
 				info = "插入失败,已存在。";
 				result = false;
@@ -241,7 +238,7 @@ namespace GarlaZa.Reference
 			else
 			{
 				// Insert gives -1 for the first code of an empty list, and -2 only on error.
-				if (this.Insert(data, num) == -2)
+				if (this.Insert(data, index) == -2)
 				{
 					info = "插入失败," + this.Message;
 					result = false;
@@ -286,10 +283,10 @@ namespace GarlaZa.Reference
 		{
 			foreach (string value in data)
 			{
-				int num = this.codeArrayList.IndexOf(value);
-				if (num > -1)
+				int index = this.codeArrayList.IndexOf(value);
+				if (index > -1)
 				{
-					this.codeArrayList.RemoveAt(num);
+					this.codeArrayList.RemoveAt(index);
 				}
 			}
 			return !this.Reload(false);
@@ -319,16 +316,15 @@ namespace GarlaZa.Reference
 			int result;
 			try
 			{
-				bool flag;
-				int num = this.Lookup(data, out flag);
-				if (flag)
+				int index = this.Lookup(data, out bool found);
+				if (found)
 				{
-					result = num;
+					result = index;
 				}
 				else if (save)
 				{
 					// A code that could not be saved is reported as an error, not as new.
-					result = this.Insert(data, num) == -2 ? -2 : -1;
+					result = this.Insert(data, index) == -2 ? -2 : -1;
 				}
 				else
 				{
@@ -356,64 +352,53 @@ namespace GarlaZa.Reference
 		}
 
 		/// <summary>
-		/// Binary search over the sorted dataArrayList. It sets result to true with the match
+		/// Binary search over the sorted dataArrayList. It sets found to true with the match
 		/// index, or returns the insertion point that keeps the list sorted. On an empty list it
 		/// returns -1.
 		/// </summary>
-		private int Lookup(string data, out bool result)
+		private int Lookup(string data, out bool found)
 		{
-			result = false;
-			int result2;
+			found = false;
 			if (this.dataArrayList.Count <= 0)
 			{
-				result2 = -1;
+				return -1;
 			}
-			else
+			int low = 0;
+			int middle = 0;
+			int high = this.dataArrayList.Count - 1;
+			while (low <= high)
 			{
-				int i = 0;
-				int num = 0;
-				int num2 = this.dataArrayList.Count - 1;
-				while (i <= num2)
+				// Exits early when data falls before the current window or after it. Example:
+				// for ["b","d"], "a" returns 0 and "e" returns 2.
+				if (data.CompareTo(this.dataArrayList[low]) < 0)
 				{
-					// Exits early when data falls before the current window or after it. Example:
-					// for ["b","d"], "a" returns 0 and "e" returns 2.
-					if (data.CompareTo(this.dataArrayList[i]) < 0)
-					{
-						result2 = i;
-						return result2;
-					}
-					if (data.CompareTo(this.dataArrayList[num2]) > 0)
-					{
-						result2 = num2 + 1;
-						return result2;
-					}
-					num = (i + num2) / 2;
-					if (data == this.dataArrayList[num].ToString())
-					{
-						result = true;
-						result2 = num;
-						return result2;
-					}
-					if (data.CompareTo(this.dataArrayList[num]) > 0)
-					{
-						i = num + 1;
-					}
-					else
-					{
-						num2 = num - 1;
-					}
+					return low;
 				}
-				// Loop ended without a match: the insertion point is next to the last midpoint.
-				if (data.CompareTo(this.dataArrayList[num]) < 0)
+				if (data.CompareTo(this.dataArrayList[high]) > 0)
 				{
-					result2 = num;
+					return high + 1;
+				}
+				middle = (low + high) / 2;
+				if (data == this.dataArrayList[middle].ToString())
+				{
+					found = true;
+					return middle;
+				}
+				if (data.CompareTo(this.dataArrayList[middle]) > 0)
+				{
+					low = middle + 1;
 				}
 				else
 				{
-					result2 = num + 1;
+					high = middle - 1;
 				}
 			}
-			return result2;
+			// Loop ended without a match: the insertion point is next to the last midpoint.
+			if (data.CompareTo(this.dataArrayList[middle]) < 0)
+			{
+				return middle;
+			}
+			return middle + 1;
 		}
 
 		/// <summary>
@@ -471,16 +456,16 @@ namespace GarlaZa.Reference
 		}
 
 		/// <summary>
-		/// Rebuilds the file and the sorted list from codeArrayList. With flag true, every code is
+		/// Rebuilds the file and the sorted list from codeArrayList. With clear true, every code is
 		/// discarded first.
 		/// </summary>
-		private bool Reload(bool flag = false)
+		private bool Reload(bool clear = false)
 		{
 			bool result;
 			bool locked = false;
 			try
 			{
-				if (flag)
+				if (clear)
 				{
 					this.codeArrayList.Clear();
 				}
@@ -498,13 +483,13 @@ namespace GarlaZa.Reference
 				this.lockSlim.EnterWriteLock();
 				locked = true;
 				this.fileStream = new TextFileStream(this.filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
-				foreach (string text in this.codeArrayList)
+				foreach (string code in this.codeArrayList)
 				{
 					if (this.fileStream != null)
 					{
-						this.fileStream.WriteLine(text);
+						this.fileStream.WriteLine(code);
 					}
-					this.dataArrayList.Add(text);
+					this.dataArrayList.Add(code);
 				}
 				this.dataArrayList.Sort();
 				result = true;

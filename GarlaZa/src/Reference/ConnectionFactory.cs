@@ -20,17 +20,14 @@ namespace GarlaZa.Reference
 		{
 			get
 			{
-				object syncObj = ConnectionFactory._syncObj;
-				ConnectionFactory instance;
-				lock (syncObj)
+				lock (_syncObj)
 				{
-					if (ConnectionFactory._instance == null)
+					if (_instance == null)
 					{
-						ConnectionFactory._instance = new ConnectionFactory();
+						_instance = new ConnectionFactory();
 					}
-					instance = ConnectionFactory._instance;
+					return _instance;
 				}
-				return instance;
 			}
 		}
 

@@ -69,65 +69,52 @@ namespace GarlaZa.Reference
 
 		public DataSet Select(string sql)
 		{
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = sql;
-			sQLiteConnection.Open();
-			sQLiteCommand.Connection = sQLiteConnection;
-			SQLiteDataAdapter sQLiteDataAdapter = ConnectionFactory.Instance.CreateDataAdpter();
-			sQLiteDataAdapter.SelectCommand = sQLiteCommand;
-			this.AddMapping(sQLiteDataAdapter);
-			DataSet result;
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = sql;
+			connection.Open();
+			command.Connection = connection;
+			SQLiteDataAdapter adapter = ConnectionFactory.Instance.CreateDataAdpter();
+			adapter.SelectCommand = command;
+			this.AddMapping(adapter);
+			DataSet dataSet = new DataSet();
 			try
 			{
-				DataSet dataSet = new DataSet();
-				sQLiteDataAdapter.Fill(dataSet);
-				result = dataSet;
-			}
-			catch (Exception)
-			{
-				throw;
+				adapter.Fill(dataSet);
 			}
 			finally
 			{
 				this.TableMapping.Clear();
-				sQLiteConnection.Close();
+				connection.Close();
 			}
-			return result;
+			return dataSet;
 		}
 
 		public DataSet Select(string sql, List<SQLiteParameter> pars)
 		{
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = sql;
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = sql;
 			for (int i = 0; i < pars.Count; i++)
 			{
-				SQLiteParameter value = pars[i];
-				sQLiteCommand.Parameters.Add(value);
+				command.Parameters.Add(pars[i]);
 			}
-			sQLiteConnection.Open();
-			sQLiteCommand.Connection = sQLiteConnection;
-			SQLiteDataAdapter sQLiteDataAdapter = ConnectionFactory.Instance.CreateDataAdpter();
-			sQLiteDataAdapter.SelectCommand = sQLiteCommand;
-			this.AddMapping(sQLiteDataAdapter);
-			DataSet result;
+			connection.Open();
+			command.Connection = connection;
+			SQLiteDataAdapter adapter = ConnectionFactory.Instance.CreateDataAdpter();
+			adapter.SelectCommand = command;
+			this.AddMapping(adapter);
+			DataSet dataSet = new DataSet();
 			try
 			{
-				DataSet dataSet = new DataSet();
-				sQLiteDataAdapter.Fill(dataSet);
-				result = dataSet;
-			}
-			catch (Exception)
-			{
-				throw;
+				adapter.Fill(dataSet);
 			}
 			finally
 			{
 				this.TableMapping.Clear();
-				sQLiteConnection.Close();
+				connection.Close();
 			}
-			return result;
+			return dataSet;
 		}
 
 		/// <summary>
@@ -150,22 +137,18 @@ namespace GarlaZa.Reference
 		public int VacuumDB()
 		{
 			int result = 0;
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = "VACUUM";
-			sQLiteCommand.Connection = sQLiteConnection;
-			sQLiteConnection.Open();
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = "VACUUM";
+			command.Connection = connection;
+			connection.Open();
 			try
 			{
-				result = sQLiteCommand.ExecuteNonQuery();
-			}
-			catch (Exception)
-			{
-				throw;
+				result = command.ExecuteNonQuery();
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 			return result;
 		}
@@ -173,30 +156,30 @@ namespace GarlaZa.Reference
 		public int Modify(string sql)
 		{
 			int result = 0;
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = sql;
-			sQLiteCommand.Connection = sQLiteConnection;
-			sQLiteConnection.Open();
-			SQLiteTransaction sQLiteTransaction = this.BeginTran(sQLiteConnection);
-			if (sQLiteTransaction == null)
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = sql;
+			command.Connection = connection;
+			connection.Open();
+			SQLiteTransaction transaction = this.BeginTran(connection);
+			if (transaction == null)
 			{
 				throw new Exception("数据库异常,一个独立的进程没有被关闭");
 			}
-			sQLiteCommand.Transaction = sQLiteTransaction;
+			command.Transaction = transaction;
 			try
 			{
-				result = sQLiteCommand.ExecuteNonQuery();
-				sQLiteTransaction.Commit();
+				result = command.ExecuteNonQuery();
+				transaction.Commit();
 			}
 			catch (Exception)
 			{
-				sQLiteTransaction.Rollback();
+				transaction.Rollback();
 				throw;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 			return result;
 		}
@@ -204,35 +187,34 @@ namespace GarlaZa.Reference
 		public int Modify(string sql, List<SQLiteParameter> pars)
 		{
 			int result = 0;
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = sql;
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = sql;
 			for (int i = 0; i < pars.Count; i++)
 			{
-				SQLiteParameter value = pars[i];
-				sQLiteCommand.Parameters.Add(value);
+				command.Parameters.Add(pars[i]);
 			}
-			sQLiteCommand.Connection = sQLiteConnection;
-			sQLiteConnection.Open();
-			SQLiteTransaction sQLiteTransaction = this.BeginTran(sQLiteConnection);
-			if (sQLiteTransaction == null)
+			command.Connection = connection;
+			connection.Open();
+			SQLiteTransaction transaction = this.BeginTran(connection);
+			if (transaction == null)
 			{
 				throw new Exception("数据库异常,一个独立的进程没有被关闭");
 			}
-			sQLiteCommand.Transaction = sQLiteTransaction;
+			command.Transaction = transaction;
 			try
 			{
-				result = sQLiteCommand.ExecuteNonQuery();
-				sQLiteTransaction.Commit();
+				result = command.ExecuteNonQuery();
+				transaction.Commit();
 			}
 			catch (Exception)
 			{
-				sQLiteTransaction.Rollback();
+				transaction.Rollback();
 				throw;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 			return result;
 		}
@@ -243,31 +225,31 @@ namespace GarlaZa.Reference
 		/// </summary>
 		public int Scalar(string sql)
 		{
-			object obj = new object();
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = sql;
-			sQLiteCommand.Connection = sQLiteConnection;
-			sQLiteConnection.Open();
-			SQLiteTransaction sQLiteTransaction = this.BeginTran(sQLiteConnection);
-			if (sQLiteTransaction == null)
+			object obj;
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = sql;
+			command.Connection = connection;
+			connection.Open();
+			SQLiteTransaction transaction = this.BeginTran(connection);
+			if (transaction == null)
 			{
 				throw new Exception("数据库异常,一个独立的进程没有被关闭");
 			}
-			sQLiteCommand.Transaction = sQLiteTransaction;
+			command.Transaction = transaction;
 			try
 			{
-				obj = sQLiteCommand.ExecuteScalar();
-				sQLiteTransaction.Commit();
+				obj = command.ExecuteScalar();
+				transaction.Commit();
 			}
 			catch (Exception)
 			{
-				sQLiteTransaction.Rollback();
+				transaction.Rollback();
 				throw;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 			int result;
 			try
@@ -283,36 +265,35 @@ namespace GarlaZa.Reference
 
 		public int Scalar(string sql, List<SQLiteParameter> pars)
 		{
-			object obj = new object();
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = sql;
+			object obj;
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = sql;
 			for (int i = 0; i < pars.Count; i++)
 			{
-				SQLiteParameter value = pars[i];
-				sQLiteCommand.Parameters.Add(value);
+				command.Parameters.Add(pars[i]);
 			}
-			sQLiteCommand.Connection = sQLiteConnection;
-			sQLiteConnection.Open();
-			SQLiteTransaction sQLiteTransaction = this.BeginTran(sQLiteConnection);
-			if (sQLiteTransaction == null)
+			command.Connection = connection;
+			connection.Open();
+			SQLiteTransaction transaction = this.BeginTran(connection);
+			if (transaction == null)
 			{
 				throw new Exception("数据库异常,一个独立的进程没有被关闭");
 			}
-			sQLiteCommand.Transaction = sQLiteTransaction;
+			command.Transaction = transaction;
 			try
 			{
-				obj = sQLiteCommand.ExecuteScalar();
-				sQLiteTransaction.Commit();
+				obj = command.ExecuteScalar();
+				transaction.Commit();
 			}
 			catch (Exception)
 			{
-				sQLiteTransaction.Rollback();
+				transaction.Rollback();
 				throw;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 			int result;
 			try
@@ -332,38 +313,37 @@ namespace GarlaZa.Reference
 		/// </summary>
 		public int MultyInsert(string sql, List<SQLiteParameter> pars, DataTable dt)
 		{
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = sql;
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = sql;
 			for (int i = 0; i < pars.Count; i++)
 			{
-				SQLiteParameter value = pars[i];
-				sQLiteCommand.Parameters.Add(value);
+				command.Parameters.Add(pars[i]);
 			}
-			sQLiteCommand.Connection = sQLiteConnection;
-			SQLiteDataAdapter sQLiteDataAdapter = ConnectionFactory.Instance.CreateDataAdpter();
+			command.Connection = connection;
+			SQLiteDataAdapter adapter = ConnectionFactory.Instance.CreateDataAdpter();
 			int result = 0;
-			sQLiteDataAdapter.InsertCommand = sQLiteCommand;
-			sQLiteConnection.Open();
-			SQLiteTransaction sQLiteTransaction = this.BeginTran(sQLiteConnection);
-			if (sQLiteTransaction == null)
+			adapter.InsertCommand = command;
+			connection.Open();
+			SQLiteTransaction transaction = this.BeginTran(connection);
+			if (transaction == null)
 			{
 				throw new Exception("数据库异常,一个独立的进程没有被关闭");
 			}
-			sQLiteCommand.Transaction = sQLiteTransaction;
+			command.Transaction = transaction;
 			try
 			{
-				result = sQLiteDataAdapter.Update(dt);
-				sQLiteTransaction.Commit();
+				result = adapter.Update(dt);
+				transaction.Commit();
 			}
 			catch (Exception)
 			{
-				sQLiteTransaction.Rollback();
+				transaction.Rollback();
 				throw;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
 			return result;
 		}
@@ -375,53 +355,49 @@ namespace GarlaZa.Reference
 		/// </summary>
 		public int MultyUpdateOrDelete(string sql, List<SQLiteParameter> pars, DataTable dt)
 		{
-			int num = 0;
-			SQLiteConnection sQLiteConnection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
-			SQLiteCommand sQLiteCommand = sQLiteConnection.CreateCommand();
-			sQLiteCommand.CommandText = sql;
+			int count = 0;
+			SQLiteConnection connection = ConnectionFactory.Instance.CreateConnection(this._dbPath);
+			SQLiteCommand command = connection.CreateCommand();
+			command.CommandText = sql;
 			int i = 0;
 			while (i < pars.Count)
 			{
-				SQLiteParameter value = pars[i];
-				sQLiteCommand.Parameters.Add(value);
+				command.Parameters.Add(pars[i]);
 				i++;
 			}
-			sQLiteCommand.Connection = sQLiteConnection;
-			sQLiteConnection.Open();
-			SQLiteTransaction sQLiteTransaction = this.BeginTran(sQLiteConnection);
-			if (sQLiteTransaction == null)
+			command.Connection = connection;
+			connection.Open();
+			SQLiteTransaction transaction = this.BeginTran(connection);
+			if (transaction == null)
 			{
 				throw new Exception("数据库异常,一个独立的进程没有被关闭");
 			}
-			sQLiteCommand.Transaction = sQLiteTransaction;
-			int result;
+			command.Transaction = transaction;
 			try
 			{
 				i = 0;
 				while (i < dt.Rows.Count)
 				{
-					for (int j = 0; j < sQLiteCommand.Parameters.Count; j++)
+					for (int j = 0; j < command.Parameters.Count; j++)
 					{
-						object value = dt.Rows[i][sQLiteCommand.Parameters[j].SourceColumn];
-						sQLiteCommand.Parameters[j].Value = value == DBNull.Value ? value : value.ToString();
+						object value = dt.Rows[i][command.Parameters[j].SourceColumn];
+						command.Parameters[j].Value = value == DBNull.Value ? value : value.ToString();
 					}
-					num += sQLiteCommand.ExecuteNonQuery();
+					count += command.ExecuteNonQuery();
 					i++;
 				}
-				sQLiteTransaction.Commit();
-				result = num;
+				transaction.Commit();
 			}
 			catch (Exception)
 			{
-				num = 0;
-				sQLiteTransaction.Rollback();
+				transaction.Rollback();
 				throw;
 			}
 			finally
 			{
-				sQLiteConnection.Close();
+				connection.Close();
 			}
-			return result;
+			return count;
 		}
 	}
 }
