@@ -35,7 +35,7 @@ namespace GarlaZa.Reference
             public string Content4 { get; set; }
             public bool Printed { get; set; }
         }
-        private static void CreatDataBase(string file)
+        private static void CreateDataBase(string file)
         {
             DBHelperSQLite dBHelper = new DBHelperSQLite(file);
             // The table is created only when the file does not exist yet, so an existing database
@@ -60,7 +60,7 @@ namespace GarlaZa.Reference
         /// Each parameter is bound by SourceColumn, so the DataTable column names must match these
         /// names exactly. Returns the MultyInsert result.
         /// </summary>
-        private static int MultyAdd(string file, DataTable dt)
+        private static int MultiAdd(string file, DataTable dt)
         {
             DBHelperSQLite dBHelper = new DBHelperSQLite(file);
             string sqlInsert = @"INSERT INTO StorageTable(DataCode,Content1,Content2,Content3,Content4,Printed) 
@@ -167,8 +167,8 @@ namespace GarlaZa.Reference
                             // Line 0 is a header and is skipped. The check uses the first field of
                             // the first data line, keeping only the text after the last '?'.
                             string firstValue = values[1].Split(interval)[0];
-                            string[] Splits = firstValue.Split('?');
-                            firstValue = Splits[Splits.Length - 1];
+                            string[] parts = firstValue.Split('?');
+                            firstValue = parts[parts.Length - 1];
                             if (firstValue.Length < 6)
                             {
                                 MessageBoxTips.Show("导入失败,导入的码包长度有误！");
@@ -186,11 +186,11 @@ namespace GarlaZa.Reference
                             // 2500 lines the step is 25, so lines 1, 26, 51 and so on are checked.
                             // For fewer than 100 lines the step becomes 1 and every line is
                             // checked.
-                            int interval_j = values.Length / 100;
-                            if (interval_j < 1)
-                                interval_j = 1;
+                            int step = values.Length / 100;
+                            if (step < 1)
+                                step = 1;
                             List<string> valueList = new List<string>();
-                            for (int i = 1; i < values.Length; i += interval_j)
+                            for (int i = 1; i < values.Length; i += step)
                             {
                                 valueList.Add(values[i].Split(interval)[0]);
                             }
@@ -205,7 +205,7 @@ namespace GarlaZa.Reference
                     }
                     else
                     {
-                        CreatDataBase(newfilePath);
+                        CreateDataBase(newfilePath);
                     }
                     LoadingForm.ShowDialog(() =>
                     {
@@ -231,7 +231,7 @@ namespace GarlaZa.Reference
                             }
                             newtable.Rows.Add(defaultValues);
                         }
-                        MultyAdd(newfilePath, newtable);
+                        MultiAdd(newfilePath, newtable);
                     });
                     // The logged count is the number of lines read, including the header, so it is
                     // one more than the rows inserted.
@@ -272,8 +272,8 @@ namespace GarlaZa.Reference
                                 MessageBoxTips.Show("导入失败,该批数据已经导入！");
                                 return false;
                             }
-                            string[] Splits = firstValue.Split('?');
-                            firstValue = Splits[Splits.Length - 1];
+                            string[] parts = firstValue.Split('?');
+                            firstValue = parts[parts.Length - 1];
                             if (firstValue.Length < 6)
                             {
                                 MessageBoxTips.Show("导入失败,导入的码包长度有误！");
@@ -289,7 +289,7 @@ namespace GarlaZa.Reference
                     }
                     else
                     {
-                        CreatDataBase(filePath);
+                        CreateDataBase(filePath);
                     }
                     LoadingForm.ShowDialog(() =>
                     {
@@ -311,7 +311,7 @@ namespace GarlaZa.Reference
                             }
                             newtable.Rows.Add(defaultValues);
                         }
-                        MultyAdd(filePath, newtable);
+                        MultiAdd(filePath, newtable);
                     });
                     // The log names the database file given by the caller, not the text file that
                     // was chosen.
@@ -402,18 +402,18 @@ namespace GarlaZa.Reference
                 CodeList.Clear();
                 CodeInfo codeInfo = new CodeInfo();
                 querysql = @"select * from StorageTable where printed=0";
-                DataTable dt1 = dBHelper.Select(querysql).Tables[0];
-                PrintQuantity = dt1.Rows.Count;
-                    int temp = 0;
-                    while (temp < dt1.Rows.Count)
+                DataTable unprinted = dBHelper.Select(querysql).Tables[0];
+                PrintQuantity = unprinted.Rows.Count;
+                    int row = 0;
+                    while (row < unprinted.Rows.Count)
                     {
                         codeInfo = new CodeInfo();
-                        codeInfo.DataCode = dt1.Rows[temp]["DataCode"].ToString();
-                        codeInfo.Content1 = dt1.Rows[temp]["Content1"].ToString();
-                        codeInfo.Content2 = dt1.Rows[temp]["Content2"].ToString();
-                        codeInfo.Content3 = dt1.Rows[temp]["Content3"].ToString();
-                        codeInfo.Content4 = dt1.Rows[temp]["Content4"].ToString();
-                        temp++;
+                        codeInfo.DataCode = unprinted.Rows[row]["DataCode"].ToString();
+                        codeInfo.Content1 = unprinted.Rows[row]["Content1"].ToString();
+                        codeInfo.Content2 = unprinted.Rows[row]["Content2"].ToString();
+                        codeInfo.Content3 = unprinted.Rows[row]["Content3"].ToString();
+                        codeInfo.Content4 = unprinted.Rows[row]["Content4"].ToString();
+                        row++;
                         CodeList.Add(codeInfo);
                         // This keeps the form responsive while a large batch loads.
                         System.Windows.Forms.Application.DoEvents();
@@ -453,16 +453,16 @@ namespace GarlaZa.Reference
                 lock (CodeList)
                 {
                     // Codes are handed out in the order the query returned them, front first.
-                    CodeInfo codeInfos = CodeList[0];
+                    CodeInfo codeInfo = CodeList[0];
                     CodeList.RemoveAt(0);
                     // The code is already removed from the queue and is returned even when the
                     // update changes no row. In that case only a warning is logged, so the code
                     // stays unprinted in the database and comes back on the next load.
-                    if (use && SetCodePrinted(filePath, codeInfos.DataCode) == 0)
+                    if (use && SetCodePrinted(filePath, codeInfo.DataCode) == 0)
                     {
                         RecordManager.LogWarning("更新码包数据库无效，可能会有重码产品！");
                     }
-                    return codeInfos;
+                    return codeInfo;
                 }
             }
             else
@@ -523,11 +523,11 @@ namespace GarlaZa.Reference
             DBHelperSQLite dBHelper = new DBHelperSQLite(filePath);
             // Every row with this DataCode is marked, so a code present more than once is marked
             // once for all. The return value is the number of rows changed.
-            string sqltemp = @"UPDATE StorageTable SET Printed=@Printed WHERE DataCode=@DataCode";
+            string sqlUpdate = @"UPDATE StorageTable SET Printed=@Printed WHERE DataCode=@DataCode";
             List<SQLiteParameter> parameters = new List<SQLiteParameter>();
             parameters.Add(dBHelper.CreateValueParameter("@DataCode", DataCode));
             parameters.Add(dBHelper.CreateValueParameter("@Printed", 1));
-            return dBHelper.Modify(sqltemp, parameters);
+            return dBHelper.Modify(sqlUpdate, parameters);
         }
     }
 }

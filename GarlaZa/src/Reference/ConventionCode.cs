@@ -784,17 +784,17 @@ namespace GarlaZa.Reference
         {
             // The code is lineNo, then the 5-character OA day, then 8 digits from the
             // cryptographic generator.
-            string ocde = lineNo + DateTime.Now.ToOADate().ToString().Substring(0, 5) + GenerateCheckCodeNum(8);
-            int coinsum = 0;//校验和
-            for (int i = 0; i < ocde.Length; i++)
+            string code = lineNo + DateTime.Now.ToOADate().ToString().Substring(0, 5) + GenerateCheckCodeNum(8);
+            int checkSum = 0;//校验和
+            for (int i = 0; i < code.Length; i++)
             {
                 // Each character adds its UTF-16 value. The digits '0' to '9' contribute 48 to 57.
-                coinsum += Convert.ToInt32(ocde[i]);//累加所有byte值
+                checkSum += Convert.ToInt32(code[i]);//累加所有byte值
             }
             // The last decimal digit of the sum is appended as a check digit. Example: a sum of
             // 1234 appends '4'.
-            ocde += coinsum.ToString().Substring(coinsum.ToString().Length - 1, 1);
-            return ocde;
+            code += checkSum.ToString().Substring(checkSum.ToString().Length - 1, 1);
+            return code;
         }
 
         /// <summary>
@@ -898,31 +898,31 @@ namespace GarlaZa.Reference
         {
             // The requested length is split into chunks of 8 plus a remainder chunk. Example: 11
             // gives one chunk of 8 and one of 3.
-            int ctc = num / 8;
-            int vtc = (num % 8);
-            int rsc = vtc > 0 ? ctc + 1 : ctc;
+            int fullChunks = num / 8;
+            int remainder = num % 8;
+            int chunks = remainder > 0 ? fullChunks + 1 : fullChunks;
 
             string str = String.Empty;
-            for (int i = 0; i < rsc; i++)
+            for (int i = 0; i < chunks; i++)
             {
                 // Only the final chunk is shorter, and only when num is not a multiple of 8.
-                int h = (i + 1) > ctc ? vtc : 8;
+                int chunkLength = (i + 1) > fullChunks ? remainder : 8;
                 string current = String.Empty;
 
                 string chars = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ";
-                char[] char_MD5 = new char[h];
-                Guid gg = Guid.NewGuid();//产生随机数
-                // A Guid yields 16 bytes. Because h is never above 8, array[h + j] stays at index
-                // 15 or below.
-                byte[] array = gg.ToByteArray();
+                char[] chunk = new char[chunkLength];
+                Guid guid = Guid.NewGuid();//产生随机数
+                // A Guid yields 16 bytes. Because chunkLength is never above 8,
+                // bytes[chunkLength + j] stays at index 15 or below.
+                byte[] bytes = guid.ToByteArray();
 
-                for (Int32 j = 0; j < h; j++)
+                for (int j = 0; j < chunkLength; j++)
                 {
                     // Each character sums two Guid bytes and takes the result modulo 36, which
                     // selects any of the 36 chars.
-                    char_MD5[j] = chars[(array[j] + array[h + j]) % 36];//为了更改随机数
+                    chunk[j] = chars[(bytes[j] + bytes[chunkLength + j]) % 36];//为了更改随机数
                 }
-                str += char_MD5.Aggregate(current, (acc, r) => acc + r);
+                str += chunk.Aggregate(current, (acc, r) => acc + r);
             }
             return str;
         }
@@ -965,10 +965,10 @@ namespace GarlaZa.Reference
             for (int i = 0; i < codeCount; i++)
             {
                 int num = NextSecureInt();
-                char code2;
+                char symbol;
                 // 48 is '0', so num % 10 maps to the digits '0' to '9'.
-                code2 = Convert.ToChar(48 + (ushort)(num % (10)));
-                str += code2.ToString();
+                symbol = Convert.ToChar(48 + (ushort)(num % (10)));
+                str += symbol.ToString();
             }
             return str;
         }
@@ -984,7 +984,7 @@ namespace GarlaZa.Reference
             //产生随机数
             for (int i = 0; i < codeCount; i++)
             {
-                char code2;
+                char symbol;
                 int num = NextSecureInt();
                 // The parity of the random value chooses between a digit and an uppercase letter,
                 // and the rest of it (num / 2) picks which one. 65 is 'A', so num / 2 % 26 maps to
@@ -992,14 +992,14 @@ namespace GarlaZa.Reference
                 if (num % 2 == 0)
                 {
                     //数字Chr（48+Rnd（1-10）内的值）
-                    code2 = Convert.ToChar(48 + (ushort)(num / 2 % (10)));
+                    symbol = Convert.ToChar(48 + (ushort)(num / 2 % (10)));
                 }
                 else
                 {
                     //字母Chr（65+Rnd（1-26）内的值）
-                    code2 = Convert.ToChar(65 + (ushort)(num / 2 % (26)));
+                    symbol = Convert.ToChar(65 + (ushort)(num / 2 % (26)));
                 }
-                str += code2.ToString();
+                str += symbol.ToString();
             }
             return str;
         }

@@ -17,7 +17,7 @@ namespace GarlaZa.Reference
         /// The OA day is captured once in Open and reused for every code until Open runs again.
         /// </summary>
         private string dateOA = "";
-        private int nuber;
+        private int number;
         private string prodId = "D";
 
         /// <summary>
@@ -47,12 +47,12 @@ namespace GarlaZa.Reference
             try
             {
                 // A non-numeric registry value resets the counter to 0 and writes that 0 back.
-                nuber = Convert.ToInt32(registerValue);
+                number = Convert.ToInt32(registerValue);
             }
             catch (Exception)
             {
-                nuber = 0;
-                WriteRegister(myKey, nuber.ToString());
+                number = 0;
+                WriteRegister(myKey, number.ToString());
             }
             return true;
         }
@@ -85,7 +85,7 @@ namespace GarlaZa.Reference
         public bool Close()
         {
             //数单结束要写入注册表值
-            WriteRegister(myKey, nuber.ToString());
+            WriteRegister(myKey, number.ToString());
 
             return true;
         }
@@ -96,19 +96,19 @@ namespace GarlaZa.Reference
         /// <returns></returns>
         public string GetCode()
         {
-            nuber++;
+            number++;
             // The counter has six digits, so 999999 is followed by 1.
-            if (nuber > 999999)
+            if (number > 999999)
             {
-                nuber = 1;
+                number = 1;
             }
 
             // The code is 1 prefix character, then the last 3 digits of the OA day, then 6 counter
-            // digits, for 10 in all. Example: "D", dateOA "44927" and nuber 42 give "D927000042".
-            var code = prodId.Substring(0, 1) + dateOA.Substring(2, 3) + nuber.ToString().PadLeft(6, '0');
+            // digits, for 10 in all. Example: "D", dateOA "44927" and number 42 give "D927000042".
+            var code = prodId.Substring(0, 1) + dateOA.Substring(2, 3) + number.ToString().PadLeft(6, '0');
 
             // The counter is saved after every code, so a crash loses at most the code in hand.
-            WriteRegister(myKey, nuber.ToString());
+            WriteRegister(myKey, number.ToString());
 
             return code.Substring(0, 10);
         }
@@ -132,7 +132,7 @@ namespace GarlaZa.Reference
             {
                 // When the value is missing, it is created from the current counter and reading
                 // proceeds from "0".
-                WriteRegister(myKey, nuber.ToString());
+                WriteRegister(myKey, number.ToString());
                 return "0";
             }
             else
