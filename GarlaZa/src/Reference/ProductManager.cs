@@ -23,8 +23,8 @@ namespace GarlaZa.Reference
         /// Both flags start as true but Initialization overwrites them, with false by default, so
         /// call it first if the management form should get other values.
         /// </summary>
-        static bool downLoadReust = true;
-        static bool handleReust = true;
+        static bool downLoadEnabled = true;
+        static bool handleEnabled = true;
 
         /** 初始化 */
         ///<summary>
@@ -34,8 +34,8 @@ namespace GarlaZa.Reference
         ///</summary>
         public static bool Initialization(bool DownLoadReust = false, bool HandleReust = false, bool IniDownLoad = false)
         {
-            downLoadReust = DownLoadReust;
-            handleReust = HandleReust;
+            downLoadEnabled = DownLoadReust;
+            handleEnabled = HandleReust;
 
             // The file is created before any download so the delete and inserts below have a table
             // to work on.
@@ -84,7 +84,7 @@ namespace GarlaZa.Reference
             if (!File.Exists(fileName))
             {
                 ProductDB.CreateTable(fileName);
-                new ProductManagerForm(downLoadReust, handleReust).ShowDialog();
+                new ProductManagerForm(downLoadEnabled, handleEnabled).ShowDialog();
                 return true;
             }
             if (download)
@@ -167,7 +167,7 @@ namespace GarlaZa.Reference
             if (!File.Exists(fileName))
             {
                 ProductDB.CreateTable(fileName);
-                new ProductManagerForm(downLoadReust, handleReust).ShowDialog();
+                new ProductManagerForm(downLoadEnabled, handleEnabled).ShowDialog();
                 return true;
             }
             if (download)
@@ -242,7 +242,7 @@ namespace GarlaZa.Reference
             if (!File.Exists(fileName))
             {
                 ProductDB.CreateTable(fileName);
-                new ProductManagerForm(downLoadReust, handleReust).ShowDialog();
+                new ProductManagerForm(downLoadEnabled, handleEnabled).ShowDialog();
                 return true;
             }
             listView.Items.Clear();

@@ -13,8 +13,8 @@ namespace GarlaZa.Reference
     /// </summary>
     public class ProductManagerForm : BaseForm
     {
-        private readonly bool downLoadReust;
-        private readonly bool handleReust;
+        private readonly bool downLoadEnabled;
+        private readonly bool handleEnabled;
         private DSkinPanel dPanelMain;
         private DSkinButton dButtonInsert;
         private DSkinButton dButtonDownload;
@@ -23,8 +23,8 @@ namespace GarlaZa.Reference
         public ProductManagerForm(bool downLoad = true, bool handle = true)
         {
             InitializeComponent();
-            this.downLoadReust = downLoad;
-            this.handleReust = handle;
+            this.downLoadEnabled = downLoad;
+            this.handleEnabled = handle;
         }
 
         private void ProductManagerForm_Load(object sender, EventArgs e)
@@ -49,13 +49,13 @@ namespace GarlaZa.Reference
             this.dGridListData.Columns.Add(new DSkinGridListColumn { Name = "产品规格", DataPropertyName = "PackageSize", Width = 100 });
             this.dGridListData.Columns.Add(new DSkinGridListColumn { Name = "包装关系", DataPropertyName = "RelationPackages", Width = 100 });
             this.dGridListData.Columns.Add(new DSkinGridListColumn { Name = "备注", DataPropertyName = "Description", Width = 120 });
-            if (this.handleReust)
+            if (this.handleEnabled)
             {
                 this.dGridListData.Columns.Add(new DSkinGridListColumn { Name = "操作", DataPropertyName = "Operation", Width = 150, CellTemplate = typeof(GridListEditDelete) });
             }
             this.dGridListData.DataSource = ProductManager.SelectData("");
-            this.dButtonDownload.Visible = this.downLoadReust;
-            this.dButtonInsert.Visible = this.handleReust;
+            this.dButtonDownload.Visible = this.downLoadEnabled;
+            this.dButtonInsert.Visible = this.handleEnabled;
         }
 
         private void DButtonInsert_Click(object sender, EventArgs e)

@@ -45,23 +45,23 @@ namespace GarlaZa.Reference
 				return;
 			}
 			StreamReader sr = new StreamReader(userFile);
-			string s = myDes.Decrypt(sr.ReadLine());//解密用户信息
+			string users = myDes.Decrypt(sr.ReadLine());//解密用户信息
 			sr.Close();
-			string[] str = s.Split(userSpliter);//根据#号把用户名及密码与权限分割成一个用户块
-			for (int i = 0; i < str.Length; i++)
+			string[] blocks = users.Split(userSpliter);//根据#号把用户名及密码与权限分割成一个用户块
+			for (int i = 0; i < blocks.Length; i++)
 			{
 				try
 				{
-				   string[] items = str[i].Split(itemSpliter);//根据 ^ 分割用户名、密码、权限
+				   string[] items = blocks[i].Split(itemSpliter);//根据 ^ 分割用户名、密码、权限
 					if (items.Length == 3)
 					{
-						UserModel mu = new UserModel
+						UserModel user = new UserModel
 						{
 							userID = items[0],
 							userPwd = items[1],
 							userAuthority = (Authority)Convert.ToInt32(items[2])
 						};
-						userList.Add(mu);
+						userList.Add(user);
 					}
 				}
 				catch (Exception)
@@ -97,13 +97,13 @@ namespace GarlaZa.Reference
         /// </summary>
 		public static void WriteUserInfo()//写用户信息到User.dat文件。
 		{
-			string s = "";
+			string users = "";
 			for (int i = 0; i < userList.Count; i++)
 			{
-				s = s + userList[i].userID + itemSpliter + userList[i].userPwd + '^' + ((int)userList[i].userAuthority) + userSpliter;
+				users = users + userList[i].userID + itemSpliter + userList[i].userPwd + itemSpliter + ((int)userList[i].userAuthority) + userSpliter;
 			}
 			StreamWriter sw = new StreamWriter(userFile);
-			sw.WriteLine(myDes.Encrypt(s));//存储加密后的用户信息
+			sw.WriteLine(myDes.Encrypt(users));//存储加密后的用户信息
 			sw.Close();
 		}
 
@@ -132,13 +132,13 @@ namespace GarlaZa.Reference
         /// <param name="thisUserAuthority">管理者的权限</param>
 		public static void AddUser(string thisUserID, string thisUserPwd, Authority thisUserAuthority)//增加用户
 		{
-			UserModel mu = new UserModel
+			UserModel user = new UserModel
 			{
 				userID = thisUserID,
 				userPwd = thisUserPwd,
 				userAuthority = thisUserAuthority
 			};
-			userList.Add(mu);
+			userList.Add(user);
 			WriteUserInfo();
 		}
 
@@ -151,7 +151,7 @@ namespace GarlaZa.Reference
         /// <param name="thisUserAuthority">修改后权限</param>
 		public static void AlterUser(string oldUserID,string thisUserID, string thisUserPwd, Authority thisUserAuthority)//修改用户
 		{
-			UserModel mu = new UserModel
+			UserModel user = new UserModel
 			{
 				userID = thisUserID,
 				userPwd = thisUserPwd,
@@ -161,7 +161,7 @@ namespace GarlaZa.Reference
 			{
 				if (oldUserID == userList[i].userID)
 				{
-					userList[i] = mu;
+					userList[i] = user;
 					break;
 				}
 			}

@@ -288,7 +288,7 @@ namespace GarlaZa.Reference
             this.NormalBox.ToolTip = "还原";
             this.ShowInTaskbar = false;
             this.Text = "用户管理";
-            this.Load += new System.EventHandler(this.ProductManagerForm_Load);
+            this.Load += new System.EventHandler(this.UserManageForm_Load);
             ((ISupportInitialize)(this.dGridListData)).EndInit();
             this.dPanelMain.ResumeLayout(false);
             this.dPanelData.ResumeLayout(false);

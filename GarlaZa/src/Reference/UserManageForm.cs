@@ -12,23 +12,23 @@ namespace GarlaZa.Reference
 {
   public partial class UserManageForm : BaseForm
   {
-    private readonly bool downLoadReust;
+    private readonly bool downLoadEnabled;
 
-    private readonly bool handleReust;
+    private readonly bool handleEnabled;
 
     public UserManageForm(bool reust = true, bool handle = true)
     {
       InitializeComponent();
 
-      this.downLoadReust = reust;
+      this.downLoadEnabled = reust;
 
-      this.handleReust = handle;
+      this.handleEnabled = handle;
     }
 
     /// <summary>
     /// 初始化界面
     /// </summary>
-    private void ProductManagerForm_Load(object sender, EventArgs e)
+    private void UserManageForm_Load(object sender, EventArgs e)
     {
       if (this.Owner != null)
       {
@@ -108,7 +108,7 @@ namespace GarlaZa.Reference
         DataPropertyName = "userAuthority",
         Width = 150
       });
-      if (this.handleReust)
+      if (this.handleEnabled)
       {
         this.dGridListData.Columns.Add(new DSkinGridListColumn
         {
@@ -123,8 +123,8 @@ namespace GarlaZa.Reference
       {
         this.dGridListData.DataSource = datas;
       }
-      this.dButtonDownload.Visible = this.downLoadReust;
-      this.dButtonInsert.Visible = this.handleReust;
+      this.dButtonDownload.Visible = this.downLoadEnabled;
+      this.dButtonInsert.Visible = this.handleEnabled;
     }
 
     /// <summary>

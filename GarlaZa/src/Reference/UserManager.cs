@@ -27,30 +27,30 @@ namespace GarlaZa.Reference
         /// <returns></returns>
         public static bool UserLevelIsSuperAdmin()
         {
-            bool flag = false;
+            bool permitted = false;
             if (UserHelper.CurUser.userAuthority == Authority.SuperAdmin)
             {
-                flag = true;
+                permitted = true;
             }
             else
             {
-                var user = new LoginForm(appName);
-                if (user.ShowDialog() == DialogResult.OK)
+                var login = new LoginForm(appName);
+                if (login.ShowDialog() == DialogResult.OK)
                 {
                     DebugHelper.WriteLine("用户登录：" + UserHelper.CurUser.userID);
                     if (UserHelper.CurUser.userAuthority == Authority.SuperAdmin)
                     {
-                        flag = true;
+                        permitted = true;
                     }
                     else
                     {
                         MessageBox.Show("用户：" + UserHelper.CurUser.userID + "权限不足");
                         DebugHelper.WriteLine("用户：" + UserHelper.CurUser.userID + "权限不足");
-                        flag = false;
+                        permitted = false;
                     }
                 }
             }
-            return flag;
+            return permitted;
         }
 
         /// <summary>
@@ -59,32 +59,32 @@ namespace GarlaZa.Reference
         /// <returns></returns>
         public static bool UserLevelIsAdmin()
         {
-            bool flag = false;
+            bool permitted = false;
             if (UserHelper.CurUser.userAuthority == Authority.Admin 
                 || UserHelper.CurUser.userAuthority == Authority.SuperAdmin)
             {
-                flag = true;
+                permitted = true;
             }
             else
             {
-                var user = new LoginForm(appName);
-                if (user.ShowDialog() == DialogResult.OK)
+                var login = new LoginForm(appName);
+                if (login.ShowDialog() == DialogResult.OK)
                 {
                     DebugHelper.WriteLine("用户登录：" + UserHelper.CurUser.userID);
                     if (UserHelper.CurUser.userAuthority == Authority.Admin 
                         || UserHelper.CurUser.userAuthority == Authority.SuperAdmin)
                     {
-                        flag = true;
+                        permitted = true;
                     }
                     else
                     {
                         MessageBox.Show("用户：" + UserHelper.CurUser.userID + "权限不足");
                         DebugHelper.WriteLine("用户：" + UserHelper.CurUser.userID + "权限不足");
-                        flag = false;
+                        permitted = false;
                     }
                 }
             }
-            return flag;
+            return permitted;
         }
 
         /// <summary>
@@ -93,34 +93,34 @@ namespace GarlaZa.Reference
         /// <returns></returns>
         public static bool UserLevelIsOperator()
         {
-            bool flag = false;
+            bool permitted = false;
             if (UserHelper.CurUser.userAuthority == Authority.Operator 
                 || UserHelper.CurUser.userAuthority == Authority.Admin 
                 || UserHelper.CurUser.userAuthority == Authority.SuperAdmin)
             {
-                flag = true;
+                permitted = true;
             }
             else
             {
-                var user = new LoginForm(appName);
-                if (user.ShowDialog() == DialogResult.OK)
+                var login = new LoginForm(appName);
+                if (login.ShowDialog() == DialogResult.OK)
                 {
                     DebugHelper.WriteLine("用户登录：" + UserHelper.CurUser.userID);
                     if (UserHelper.CurUser.userAuthority == Authority.Operator 
                         || UserHelper.CurUser.userAuthority == Authority.Admin 
                         || UserHelper.CurUser.userAuthority == Authority.SuperAdmin)
                     {
-                        flag = true;
+                        permitted = true;
                     }
                     else
                     {
                         MessageBox.Show("用户：" + UserHelper.CurUser.userID + "权限不足");
                         DebugHelper.WriteLine("用户：" + UserHelper.CurUser.userID + "权限不足");
-                        flag = false;
+                        permitted = false;
                     }
                 }
             }
-            return flag;
+            return permitted;
         }
 
         /// <summary>
@@ -135,8 +135,8 @@ namespace GarlaZa.Reference
             }
             else
             {
-                var user = new LoginForm(appName);
-                if (user.ShowDialog() == DialogResult.OK)
+                var login = new LoginForm(appName);
+                if (login.ShowDialog() == DialogResult.OK)
                 {
                     if (UserHelper.CurUser.userAuthority == Authority.SuperAdmin)
                     {

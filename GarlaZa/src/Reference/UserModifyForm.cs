@@ -66,8 +66,8 @@ namespace GarlaZa.Reference
 
 
             // '#' and '^' are refused in both the name and the password.
-            if (dTextBoxUserName.Text.Contains('#'.ToString()) || dTextBoxUserName.Text.Contains('^'.ToString()) ||
-            dTextBoxPassword.Text.Contains('#'.ToString()) || dTextBoxPassword.Text.Contains('^'.ToString()))
+            if (dTextBoxUserName.Text.Contains(UserHelper.userSpliter.ToString()) || dTextBoxUserName.Text.Contains(UserHelper.itemSpliter.ToString()) ||
+            dTextBoxPassword.Text.Contains(UserHelper.userSpliter.ToString()) || dTextBoxPassword.Text.Contains(UserHelper.itemSpliter.ToString()))
             {
                 MessageBoxTips.Show("用户名和密码不能有特殊字符#和^", "消 息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;

@@ -32,8 +32,8 @@ namespace GarlaZa.Reference
         /// Both flags are passed to TeamManagerForm when the file is missing. They stay true until
         /// Initialization overwrites them.
         /// </summary>
-        static bool downLoadReust = true;
-        static bool handleReust = true;
+        static bool downLoadEnabled = true;
+        static bool handleEnabled = true;
 
         /// <summary>
         /// 初始化
@@ -41,8 +41,8 @@ namespace GarlaZa.Reference
         /// <returns></returns>
         public static bool Initialization(bool DownLoadReust = false, bool HandleReust = false, bool IniDownLoad = false)
         {
-            downLoadReust = DownLoadReust;
-            handleReust = HandleReust;
+            downLoadEnabled = DownLoadReust;
+            handleEnabled = HandleReust;
             // An existing file is reused as it is. Only a missing file gets a new table.
             if (!File.Exists(fileName))
             {
@@ -97,7 +97,7 @@ namespace GarlaZa.Reference
             if (!File.Exists(fileName))
             {
                 WorkTeamDB.CreateTable(fileName);
-                new TeamManagerForm(downLoadReust, handleReust).ShowDialog();
+                new TeamManagerForm(downLoadEnabled, handleEnabled).ShowDialog();
                 return true;
             }
 
@@ -187,7 +187,7 @@ namespace GarlaZa.Reference
             if (!File.Exists(fileName))
             {
                 WorkTeamDB.CreateTable(fileName);
-                new TeamManagerForm(downLoadReust, handleReust).ShowDialog();
+                new TeamManagerForm(downLoadEnabled, handleEnabled).ShowDialog();
                 return true;
             }
 
@@ -260,7 +260,7 @@ namespace GarlaZa.Reference
             if (!File.Exists(fileName))
             {
                 WorkTeamDB.CreateTable(fileName);
-                new TeamManagerForm(downLoadReust, handleReust).ShowDialog();
+                new TeamManagerForm(downLoadEnabled, handleEnabled).ShowDialog();
                 return true;
             }
             // Subitems follow Id, Name, Member, Duration, Remarks. The list view's columns must be
