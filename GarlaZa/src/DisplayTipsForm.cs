@@ -9,16 +9,16 @@ namespace GarlaZa
 {
     /// <summary>
     /// Borderless, top-most tip that paints its text into its background image and closes itself
-    /// after `value` timer ticks.
+    /// after `closeTicks` timer ticks.
     /// </summary>
     public class DisplayTipsForm : GarlaZa.BaseForm
     {
-        private int index = 0;
+        private int ticks = 0;
         private Bitmap bmp = null;
         private Graphics g = null;
         private IContainer components;
         private Timer timerShow;
-        readonly int value = 10;
+        readonly int closeTicks = 10;
 
         public DisplayTipsForm()
         {
@@ -115,7 +115,7 @@ namespace GarlaZa
             bmp.Dispose();
             Refresh();
             // Restarts the countdown, so a tip reused while showing stays for a full period again.
-            index = 0;
+            ticks = 0;
         }
 
         private void DisplayTipsForm_Load(object sender, EventArgs e)
@@ -129,11 +129,11 @@ namespace GarlaZa
         {
             Application.DoEvents();
 
-            index++;
-            if (index >= this.value)
+            ticks++;
+            if (ticks >= this.closeTicks)
             {
                 this.timerShow.Enabled = false;
-                this.index = 0;
+                this.ticks = 0;
                 this.Close();
             }
         }

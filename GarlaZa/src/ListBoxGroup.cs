@@ -36,8 +36,8 @@ namespace GarlaZa
             dListBox.Invoke(new System.Action(() => 
             {
                 // Header text shows groupName(itemsCount/planCount), e.g. "Line1(3/5)".
-                string g = "    " + groupName + string.Format("({0}/{1})", itemsCount, planCount);
-                var lblGroup = AddDuiLabel(g, new Font("微软雅黑", 9.5f), new Size(dListBox.Width, 25), new Point(0, 0), false);
+                string header = "    " + groupName + string.Format("({0}/{1})", itemsCount, planCount);
+                var lblGroup = AddDuiLabel(header, new Font("微软雅黑", 9.5f), new Size(dListBox.Width, 25), new Point(0, 0), false);
                 lblGroup.TextRenderMode = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
                 lblGroup.TextAlign = ContentAlignment.TopLeft;
                 lblGroup.Font = new Font("微软雅黑", 9.5f);
@@ -47,7 +47,7 @@ namespace GarlaZa
                 lblGroup.BackgroundImage = GarlaZa.Properties.Resources.ListBox_Right;
                 lblGroup.Width = 900;
                 lblGroup.Height = 25;
-                GroupEntity t = new GroupEntity()
+                GroupEntity group = new GroupEntity()
                 {
                     OpenCloseStyle = openOrclose,
                     ItemsCount = itemsCount
@@ -55,7 +55,7 @@ namespace GarlaZa
                 // The header's Name holds its index in the list so the click handler can find the
                 // rows after it.
                 lblGroup.Name = dListBox.Items.Count.ToString();
-                lblGroup.Tag = t;
+                lblGroup.Tag = group;
                 lblGroup.MouseUp += GroupMouseUp;
                 lblGroup.MouseEnter += GroupMouseEnter;
                 lblGroup.MouseLeave += GroupMouseLeave;
@@ -71,21 +71,21 @@ namespace GarlaZa
         {
             dListBox.Invoke(new System.Action(() => 
             {
-                Image h = GarlaZa.Properties.Resources.ListBoxCounter_AllCounter;
-                Color c = Color.Black;
+                Image image = GarlaZa.Properties.Resources.ListBoxCounter_AllCounter;
+                Color color = Color.Black;
                 switch (imageType)
                 {
                     case 0:
-                        c = Color.FromArgb(34, 132, 255);
-                        h = GarlaZa.Properties.Resources.ListBoxCounter_AllCounter;
+                        color = Color.FromArgb(34, 132, 255);
+                        image = GarlaZa.Properties.Resources.ListBoxCounter_AllCounter;
                         break;
                     case 1:
-                        c = Color.FromArgb(30, 184, 96);
-                        h = GarlaZa.Properties.Resources.ListBoxCounter_OKCounter;
+                        color = Color.FromArgb(30, 184, 96);
+                        image = GarlaZa.Properties.Resources.ListBoxCounter_OKCounter;
                         break;
                     case 2:
-                        c =Color.FromArgb(253, 92, 63);
-                        h = GarlaZa.Properties.Resources.ListBoxCounter_NGCounter;
+                        color =Color.FromArgb(253, 92, 63);
+                        image = GarlaZa.Properties.Resources.ListBoxCounter_NGCounter;
                         break;
                 }
                 DuiBaseControl baseControl = new DuiBaseControl()
@@ -95,14 +95,14 @@ namespace GarlaZa
                 };
                 baseControl.MouseUp += ItemsMouseUp;
                 baseControl.MouseEnter += DSkinBaseControlMouseEnter;
-                baseControl.MouseLeave += DSkinBaseControlMouseLeaver;
+                baseControl.MouseLeave += DSkinBaseControlMouseLeave;
 
                 DuiPictureBox picLogo = new DuiPictureBox()
                 {
                     Location = new Point(5, 6),
                     Size = new Size(40, 40),
                     BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch,
-                    BackgroundImage = h,
+                    BackgroundImage = image,
                     Tag = imageType
                 };
                 baseControl.Controls.Add(picLogo);
@@ -111,7 +111,7 @@ namespace GarlaZa
                 {
                     Font = new Font("微软雅黑", 14.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134))),
                     TextRenderMode = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit,
-                    ForeColor = c,
+                    ForeColor = color,
                     Text = count.ToString(),
                     Location = new Point(48, 6),
                     Size = new Size(dListBox.Width - 58, 30),
@@ -176,8 +176,8 @@ namespace GarlaZa
 
             if (isEven)
             {
-                lbl.MouseEnter += HightMouseEnter;
-                lbl.MouseLeave += HightMouseLeave;
+                lbl.MouseEnter += HighlightMouseEnter;
+                lbl.MouseLeave += HighlightMouseLeave;
             }
             return lbl;
         }
@@ -239,13 +239,13 @@ namespace GarlaZa
             baseControl.BackColor = Color.FromArgb(100, 255, 255, 255);
         }
 
-        private void HightMouseLeave(object sender, EventArgs e)
+        private void HighlightMouseLeave(object sender, EventArgs e)
         {
             var lbl = (DuiLabel)sender;
             lbl.Borders.AllColor = Color.Transparent;
         }
 
-        private void HightMouseEnter(object sender, EventArgs e)
+        private void HighlightMouseEnter(object sender, EventArgs e)
         {
             var lbl = (DuiLabel)sender;
             lbl.Borders.AllColor = Color.FromArgb(40, Color.Black);
@@ -269,7 +269,7 @@ namespace GarlaZa
             }
         }
 
-        private void DSkinBaseControlMouseLeaver(object sender, EventArgs e)
+        private void DSkinBaseControlMouseLeave(object sender, EventArgs e)
         {
             if (!SelectTag.Equals(((DuiBaseControl)sender).Tag.ToString()))
             {

@@ -80,9 +80,9 @@ namespace GarlaZa
                 };
                 item.MouseUp += ItemsMouseUp;
                 item.MouseEnter += DSkinBaseControlMouseEnter;
-                item.MouseLeave += DSkinBaseControlMouseLeaver;
+                item.MouseLeave += DSkinBaseControlMouseLeave;
 
-                DuiLabel Dlabel = new DuiLabel()
+                DuiLabel dLabel = new DuiLabel()
                 {
                     ForeColor = Color.FromArgb(64, 64, 64),
                     Font = new Font("微软雅黑", 9f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134))),
@@ -92,7 +92,7 @@ namespace GarlaZa
                     Size = new Size(dListBox.Width - 3, 15),
                     Tag = ""
                 };
-                item.Controls.Add(Dlabel);
+                item.Controls.Add(dLabel);
 
                 DuiTextBox dTextBox = new DuiTextBox()
                 {
@@ -167,7 +167,7 @@ namespace GarlaZa
                 ((DuiBaseControl)sender).BackColor = Color.FromArgb(100, 255, 255, 255);
             }
         }
-        private void DSkinBaseControlMouseLeaver(object sender, System.EventArgs e)
+        private void DSkinBaseControlMouseLeave(object sender, System.EventArgs e)
         {
             if (!SelectTag.Equals(((DuiBaseControl)sender).Tag.ToString()))
             {

@@ -43,7 +43,7 @@ namespace GarlaZa
         /// </summary>
         public bool FindSubItems(string value)
         {
-            bool isFind = false;
+            bool found = false;
             // Matches the first row whose Tag equals value, and the header row is a candidate too.
             DuiBaseControl baseControl = this.dListBox.Items.Find(x => x.Tag.ToString() == value);
             if (baseControl != null)
@@ -57,10 +57,10 @@ namespace GarlaZa
                         // yet found.
                         dTextBox.ForeColor = Color.FromArgb(34, 132, 255);
                     }));
-                    isFind = true;
+                    found = true;
                 }
             }
-            return isFind;
+            return found;
         }
         /// <summary>
         /// Builds one row; the row, its text box and its name all carry the value, so duplicate
@@ -74,7 +74,7 @@ namespace GarlaZa
             };
             item.MouseUp += ItemsMouseUp;
             item.MouseEnter += DSkinBaseControlMouseEnter;
-            item.MouseLeave += DSkinBaseControlMouseLeaver;
+            item.MouseLeave += DSkinBaseControlMouseLeave;
             item.MouseDoubleClick += DSkinBaseControlMouseDoubleClick;
 
             DuiTextBox dTextBox = new DuiTextBox()
@@ -125,7 +125,7 @@ namespace GarlaZa
                 ((DuiBaseControl)sender).BackColor = Color.FromArgb(100, 255, 255, 255);
             }
         }
-        private void DSkinBaseControlMouseLeaver(object sender, System.EventArgs e)
+        private void DSkinBaseControlMouseLeave(object sender, System.EventArgs e)
         {
             if (!SelectTag.Equals(((DuiBaseControl)sender).Tag.ToString()))
             {

@@ -31,7 +31,7 @@ namespace GarlaZa
             // Starts invisible and just below the working area, then slides up to sit in the
             // bottom-right corner.
             this.Opacity = 0;
-            var perScreen = Screen.PrimaryScreen.WorkingArea;
+            var workingArea = Screen.PrimaryScreen.WorkingArea;
             var x = Screen.PrimaryScreen.WorkingArea.Width - this.Width;
             var y = Screen.PrimaryScreen.WorkingArea.Height;
             this.Location = new Point(x, y);
@@ -41,7 +41,7 @@ namespace GarlaZa
                 if (this.Top > endTop)
                 {
                     // Fades in as the form rises: 0 at the bottom of the working area, 1 at endTop.
-                    this.Opacity = 1 - (1d * (this.Top - endTop) / (perScreen.Height - endTop));
+                    this.Opacity = 1 - (1d * (this.Top - endTop) / (workingArea.Height - endTop));
                     // Within 5 pixels the form snaps to its end position so the fifth-of-the-gap
                     // step cannot stall short of it.
                     if (this.Top - endTop < 5)

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using System.IO.Ports;
 
 namespace GarlaZa
 {

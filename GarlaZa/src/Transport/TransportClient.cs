@@ -86,13 +86,13 @@ namespace GarlaZa.Transport
             ReceiveReset = new ManualResetEvent(false);
             simpleClient = new SimpleClient(ipAddr, port);
             simpleClient.ConnectEvent += SimpleClient_ConnectEvent;
-            simpleClient.ReconnectEvent += SimpleClient_ReconnectEvent; ;
-            simpleClient.DisconnectEvent += SimpleClient_DisconnectEvent; ;
-            simpleClient.ReceiveEvent += SimpleClient_ReceiveEvent; ;
+            simpleClient.ReconnectEvent += SimpleClient_ReconnectEvent;
+            simpleClient.DisconnectEvent += SimpleClient_DisconnectEvent;
+            simpleClient.ReceiveEvent += SimpleClient_ReceiveEvent;
             simpleClient.SendDataEvent += SimpleClient_SendDataEvent;
-            simpleClient.SendTextEvent += SimpleClient_SendTextEvent; ;
-            simpleClient.SendFileEvent += SimpleClient_SendFileEvent; ;
-            simpleClient.ErrorEvent += SimpleClient_ErrorEvent; ;
+            simpleClient.SendTextEvent += SimpleClient_SendTextEvent;
+            simpleClient.SendFileEvent += SimpleClient_SendFileEvent;
+            simpleClient.ErrorEvent += SimpleClient_ErrorEvent;
         }
         #endregion
 
@@ -226,16 +226,16 @@ namespace GarlaZa.Transport
         {
             //连接服务端
             simpleClient.Connect();
-            DateTime t1 = DateTime.Now;
+            DateTime lastSend = DateTime.Now;
             while (isRun)
             {
                 // Uploads run in bursts about every 3 seconds and only while connected; the file
                 // queue keeps growing while the connection is down.
-                if ((DateTime.Now - t1).TotalMilliseconds > 3000)
+                if ((DateTime.Now - lastSend).TotalMilliseconds > 3000)
                 {
                     //上传数据
                     if (simpleClient.Connected) SendData();
-                    t1 = DateTime.Now;
+                    lastSend = DateTime.Now;
                 }
                 Thread.Sleep(5);
             }

@@ -42,37 +42,37 @@ namespace GarlaZa.Transport
 
         private void SimpleServer_ErrorEvent(Socket socket, string errInfo, int errCode)
         {
-            String tmp = simpleServer.Port.ToString();
+            String tag = simpleServer.Port.ToString();
             // The remote end point is added to the log tag only while the socket is still
             // connected.
             if (socket != null && socket.Connected)
             {
-                tmp += "/";
-                tmp += socket.RemoteEndPoint.ToString();
+                tag += "/";
+                tag += socket.RemoteEndPoint.ToString();
             }
-            DebugHelper.WriteLine("本地服务[{0}]出现错误:错误代码-{1},错误信息-{2}", tmp, errCode, errInfo);
+            DebugHelper.WriteLine("本地服务[{0}]出现错误:错误代码-{1},错误信息-{2}", tag, errCode, errInfo);
         }
 
         private void SimpleServer_SendFileEvent(Socket socket)
         {
-            String tmp = simpleServer.Port.ToString();
+            String tag = simpleServer.Port.ToString();
             if (socket != null && socket.Connected)
             {
-                tmp += "/";
-                tmp += socket.RemoteEndPoint.ToString();
+                tag += "/";
+                tag += socket.RemoteEndPoint.ToString();
             }
-            DebugHelper.WriteLine("本地服务[{0}]发送文件成功!", tmp);
+            DebugHelper.WriteLine("本地服务[{0}]发送文件成功!", tag);
         }
 
         private void SimpleServer_SendTextEvent(Socket socket, String text)
         {
-            String tmp = simpleServer.Port.ToString();
+            String tag = simpleServer.Port.ToString();
             if (socket != null && socket.Connected)
             {
-                tmp += "/";
-                tmp += socket.RemoteEndPoint.ToString();
+                tag += "/";
+                tag += socket.RemoteEndPoint.ToString();
             }
-            DebugHelper.WriteLine("本地服务[{0}]发送文本成功!", tmp);
+            DebugHelper.WriteLine("本地服务[{0}]发送文本成功!", tag);
         }
 
         #region 子功能实现
@@ -97,13 +97,13 @@ namespace GarlaZa.Transport
         /// </summary>
         private void SimpleServer_ReceiveEvent(Socket socket, byte[] data)
         {
-            string tmp = simpleServer.Port.ToString();
+            string tag = simpleServer.Port.ToString();
             if (socket != null && socket.Connected)
             {
-                tmp += "/";
-                tmp += socket.RemoteEndPoint.ToString();
+                tag += "/";
+                tag += socket.RemoteEndPoint.ToString();
             }
-            DebugHelper.WriteLine("本地服务[{0}]接收数据:{1}", tmp, Encoding.UTF8.GetString(data));
+            DebugHelper.WriteLine("本地服务[{0}]接收数据:{1}", tag, Encoding.UTF8.GetString(data));
             try
             {
                 // True only while a chunk is being processed.
@@ -125,17 +125,17 @@ namespace GarlaZa.Transport
                         bool overflowed = bufferOverflow;
                         // Frame state is reset before parsing, so a parse failure still leaves the
                         // buffer ready for the next prefix.
-                        byte[] true_buffer = new byte[bufferFlag];
-                        Array.Copy(buffer, true_buffer, bufferFlag);
+                        byte[] payload = new byte[bufferFlag];
+                        Array.Copy(buffer, payload, bufferFlag);
                         bufferFlag = 0;
                         bufferOverflow = false;
                         // An overflowed frame has already been acknowledged but is never parsed.
                         if (overflowed)
                         {
-                            DebugHelper.WriteLine("本地服务[{0}]接收数据超出缓冲区长度{1},已丢弃该帧", tmp, bufferSize);
+                            DebugHelper.WriteLine("本地服务[{0}]接收数据超出缓冲区长度{1},已丢弃该帧", tag, bufferSize);
                             continue;
                         }
-                        string content = Encoding.UTF8.GetString(true_buffer);
+                        string content = Encoding.UTF8.GetString(payload);
                         if (Unicode) content = content.GetStringByUnicode();
                         // An empty payload deserializes to null, and DataEvent then gets a null
                         // entity. A parse exception stops the rest of this chunk.
@@ -172,24 +172,24 @@ namespace GarlaZa.Transport
 
         private void SimpleServer_DisconnectEvent(Socket socket)
         {
-            String tmp = simpleServer.Port.ToString();
+            String tag = simpleServer.Port.ToString();
             if (socket != null && socket.Connected)
             {
-                tmp += "/";
-                tmp += socket.RemoteEndPoint.ToString();
+                tag += "/";
+                tag += socket.RemoteEndPoint.ToString();
             }
-            DebugHelper.WriteLine("本地服务{0}客户端断开连接!", tmp);
+            DebugHelper.WriteLine("本地服务{0}客户端断开连接!", tag);
         }
 
         private void SimpleServer_ConnectEvent(Socket socket)
         {
-            String tmp = simpleServer.Port.ToString();
+            String tag = simpleServer.Port.ToString();
             if (socket != null && socket.Connected)
             {
-                tmp += "/";
-                tmp += socket.RemoteEndPoint.ToString();
+                tag += "/";
+                tag += socket.RemoteEndPoint.ToString();
             }
-            DebugHelper.WriteLine("本地服务{0}客户端连接成功!", tmp);
+            DebugHelper.WriteLine("本地服务{0}客户端连接成功!", tag);
         }
         public void Active()
         {
