@@ -79,7 +79,7 @@ namespace GarlaZa.DK
             // Unlike the other uploaders, no product or ratio check is done before sending.
             exitJob = true;
             MessageEvent?.Invoke("正在上传关联数据..");
-            UpLaodLv1Lv2DataToElladex();
+            UpLoadLv1Lv2DataToElladex();
             MessageEvent?.Invoke("关联数据上传完成..");
             new BLL.GD_WorkOrder(DBType).VacuumDB();
             CompleteEvent?.Invoke("数据上传正常结束..");
@@ -89,27 +89,27 @@ namespace GarlaZa.DK
         /// <summary>
         /// 二级十条码关系上传
         /// </summary>
-        private static void UpLaodLv1Lv2DataToElladex()
+        private static void UpLoadLv1Lv2DataToElladex()
         {
             MessageEvent?.Invoke("进行批量上传.查询本地未上传的数据");
-            string[] sC_Lv1Lv2s = new BLL.SC_Lv1Lv2Table(DBType).Get_Lv2Code_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1 ");
-            if(sC_Lv1Lv2s!=null && sC_Lv1Lv2s.Length>0)
+            string[] pendingLv2Codes = new BLL.SC_Lv1Lv2Table(DBType).Get_Lv2Code_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1 ");
+            if(pendingLv2Codes!=null && pendingLv2Codes.Length>0)
             {
                 List<string> Lv2Codes = new List<string>();
                 StringBuilder stringBuilder = new StringBuilder();
                 int count = 0;
-                for (int i = 0; i < sC_Lv1Lv2s.Length; i++)
+                for (int i = 0; i < pendingLv2Codes.Length; i++)
                 {
 
                     if (stringBuilder.Length == 0)
                     {
-                        stringBuilder.Append(sC_Lv1Lv2s[i]);
+                        stringBuilder.Append(pendingLv2Codes[i]);
                     }
                     else
                     {
-                        stringBuilder.Append( "," + sC_Lv1Lv2s[i]);
+                        stringBuilder.Append( "," + pendingLv2Codes[i]);
                     }
-                    Lv2Codes.Add( sC_Lv1Lv2s[i]);
+                    Lv2Codes.Add( pendingLv2Codes[i]);
                     // The check is strictly greater than, so each batch holds 51 codes, not 50.
                     if (Lv2Codes.Count > 50)
                     {
@@ -167,27 +167,27 @@ namespace GarlaZa.DK
             MessageEvent?.Invoke("进行逐个上传.");
             // Reread after the batch pass, so only codes still unmarked are retried, one request
             // each.
-            sC_Lv1Lv2s = new BLL.SC_Lv1Lv2Table(DBType).Get_Lv2Code_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1 ");
-            if (sC_Lv1Lv2s != null && sC_Lv1Lv2s.Length > 0)
+            pendingLv2Codes = new BLL.SC_Lv1Lv2Table(DBType).Get_Lv2Code_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1 ");
+            if (pendingLv2Codes != null && pendingLv2Codes.Length > 0)
             {
                 List<string> Lv2Codes = new List<string>();
-                for (int i = 0; i < sC_Lv1Lv2s.Length; i++)
+                for (int i = 0; i < pendingLv2Codes.Length; i++)
                 {
-                    MessageEvent?.Invoke("追溯码 " + sC_Lv1Lv2s[i] + "上传开始.");
+                    MessageEvent?.Invoke("追溯码 " + pendingLv2Codes[i] + "上传开始.");
                     InterfaceDockingElladex.NewGatherEntity newGatherEntity = new InterfaceDockingElladex.NewGatherEntity()
                     {
-                        fwmS = sC_Lv1Lv2s[i],
+                        fwmS = pendingLv2Codes[i],
                         productSku = productID,
                         WMSPurchase = orderNO
                     };
                     if (InterfaceDockingElladex.NewGather(webserviceUrl, newGatherEntity, out string msg))
                     {
-                        MessageEvent?.Invoke("追溯码 " + sC_Lv1Lv2s[i] + "上传成功.");
-                        Lv2Codes.Add(sC_Lv1Lv2s[i]);
+                        MessageEvent?.Invoke("追溯码 " + pendingLv2Codes[i] + "上传成功.");
+                        Lv2Codes.Add(pendingLv2Codes[i]);
                     }
                     else
                     {
-                        MessageEvent?.Invoke("追溯码 " + sC_Lv1Lv2s[i] + "上传失败." + msg);
+                        MessageEvent?.Invoke("追溯码 " + pendingLv2Codes[i] + "上传失败." + msg);
                     }
                     // Marks are written every 101 successes, and then once more for the rest, to
                     // keep the update lists bounded.

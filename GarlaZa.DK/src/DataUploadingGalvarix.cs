@@ -111,7 +111,7 @@ namespace GarlaZa.DK
                     MessageEvent?.Invoke("正在上传关联数据..");
                     // The product's Description must hold an integer, because it is sent as
                     // FKProductID.
-                    UpLaodLv2Lv3DataToGalvarix(Lv1GradePackageNumbers, Convert.ToInt32(productInfo.Description));
+                    UpLoadLv2Lv3DataToGalvarix(Lv1GradePackageNumbers, Convert.ToInt32(productInfo.Description));
                     MessageEvent?.Invoke("关联数据上传完成..");
                 }
                 else if (ratios.Length == 3)
@@ -121,7 +121,7 @@ namespace GarlaZa.DK
                     Lv1GradePackageNumbers = Convert.ToInt32(ratios[0]) / Convert.ToInt32(ratios[1]);
                     Lv2GradePackageNumbers = Convert.ToInt32(ratios[1])/ Convert.ToInt32(ratios[2]);
                     MessageEvent?.Invoke("正在上传关联数据..");
-                    UpLaodLv1Lv2Lv3DataToGalvarix(Lv1GradePackageNumbers,Lv2GradePackageNumbers, Convert.ToInt32(productInfo.Description));
+                    UpLoadLv1Lv2Lv3DataToGalvarix(Lv1GradePackageNumbers,Lv2GradePackageNumbers, Convert.ToInt32(productInfo.Description));
                     MessageEvent?.Invoke("关联数据上传完成..");
                 }
                 else
@@ -153,7 +153,7 @@ namespace GarlaZa.DK
         /// <summary>
         /// 上传关联理管数据
         /// </summary>
-        private static void UpLaodLv2Lv3DataToGalvarix(int lv1Ratio,int PKId)
+        private static void UpLoadLv2Lv3DataToGalvarix(int lv1Ratio,int PKId)
         {
             BLL.SC_Lv2Lv3Table table2 = new BLL.SC_Lv2Lv3Table(DBType);
             //由箱号查询中箱号
@@ -277,7 +277,7 @@ namespace GarlaZa.DK
         /// Three level version: each case carries its cartons and each carton carries its items.
         /// Rows must be grouped by Lv3Code just like in the two level upload.
         /// </summary>
-        private static void UpLaodLv1Lv2Lv3DataToGalvarix(int lv1Ratio,int lv2Ratio, int PKId)
+        private static void UpLoadLv1Lv2Lv3DataToGalvarix(int lv1Ratio,int lv2Ratio, int PKId)
         {
             BLL.SC_Lv2Lv3Table table2 = new BLL.SC_Lv2Lv3Table(DBType);
             //由箱号查询中箱号

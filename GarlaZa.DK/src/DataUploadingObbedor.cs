@@ -188,7 +188,7 @@ namespace GarlaZa.DK
                     Lv1GradePackageNumbers = Convert.ToInt32(ratios[0]);
                     Lv2GradePackageNumbers = Convert.ToInt32(ratios[1]);
                     MessageEvent?.Invoke("正在上传关联数据..");
-                    UpLaodLv1Lv2DataToObbedor(Lv1GradePackageNumbers, Lv2GradePackageNumbers);
+                    UpLoadLv1Lv2DataToObbedor(Lv1GradePackageNumbers, Lv2GradePackageNumbers);
                     MessageEvent?.Invoke("关联数据上传完成..");
                 }
                 else
@@ -218,7 +218,7 @@ namespace GarlaZa.DK
         /// <summary>
         /// 上传关联理管数据
         /// </summary>
-        private static void UpLaodLv1Lv2DataToObbedor(int Lv1Ratio,int Lv2Ratio)
+        private static void UpLoadLv1Lv2DataToObbedor(int Lv1Ratio,int Lv2Ratio)
         {
             BLL.SC_Lv1Lv2Table table2 = new BLL.SC_Lv1Lv2Table(DBType);
             //由箱号查询中箱号

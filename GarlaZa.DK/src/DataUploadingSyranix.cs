@@ -108,8 +108,8 @@ namespace GarlaZa.DK
             Reference.ProductInfo productInfo = Reference.ProductManager.SelectDataById(productCode);
             // Single quotes are doubled so an order number containing a quote stays one literal in
             // the filter text.
-            Model.GD_WorkOrder gD_WorkOrder = new BLL.GD_WorkOrder(DBType).GetCodeModels_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "'");
-            if (productInfo != null&& productInfo.Id!=null && gD_WorkOrder != null)
+            Model.GD_WorkOrder workOrder = new BLL.GD_WorkOrder(DBType).GetCodeModels_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "'");
+            if (productInfo != null&& productInfo.Id!=null && workOrder != null)
             {
                 productId = productInfo.Description;
                 // RelationPackages is read as "a:b"; fewer than two parts ends the job, and so do
@@ -134,8 +134,8 @@ namespace GarlaZa.DK
                     if (DataValidation())
                     {
                         MessageEvent?.Invoke("正在上传关联数据..");
-                        if (level) { UpLaodLv1Lv2Lv3Data(); }
-                        else { UpLaodLv2Lv3Data(); }
+                        if (level) { UpLoadLv1Lv2Lv3Data(); }
+                        else { UpLoadLv2Lv3Data(); }
                         MessageEvent?.Invoke("关联数据上传完成..");
                         // The database is compacted only after a job that passed validation; the
                         // failure paths return without it.
@@ -238,12 +238,12 @@ namespace GarlaZa.DK
         /// <summary>
         /// 四级十六条码关系上传
         /// </summary>
-        private static void UpLaodLv1Lv2Lv3Data()
+        private static void UpLoadLv1Lv2Lv3Data()
         {
             // Only rows with UpLoadState other than 1 are read, so a rerun resends just the
             // batches that were not marked.
-            Model.SC_SummaryTable[] sC_SummaryTables = BulkDataHandle.SelectLv1Lv2Lv3TableFromStrWhere(" a.OrderSN='" + orderSN.Replace("'", "''") + "' and a.UpLoadState!=1", DBType);
-            if (sC_SummaryTables == null || sC_SummaryTables.Length == 0)
+            Model.SC_SummaryTable[] summaryRows = BulkDataHandle.SelectLv1Lv2Lv3TableFromStrWhere(" a.OrderSN='" + orderSN.Replace("'", "''") + "' and a.UpLoadState!=1", DBType);
+            if (summaryRows == null || summaryRows.Length == 0)
             {//只对未上传的数据进行处理
                 MessageEvent?.Invoke("本地未查询到批次:" + batchNO + "的未上传数据！");
                 return;
@@ -252,12 +252,12 @@ namespace GarlaZa.DK
             int uploadCount = 0;
             // The grouping below assumes rows of one case arrive next to each other; a case split
             // across the result would be counted twice.
-            string LastLv3code = "";
+            string lastLv3Code = "";
             List<string> Lv2Code = new List<string>();
             List<InterfaceDockingSyranix.PackingRelationData> packingRelationDatas = new List<InterfaceDockingSyranix.PackingRelationData>();
-            foreach (Model.SC_SummaryTable item in sC_SummaryTables)
+            foreach (Model.SC_SummaryTable item in summaryRows)
             {
-                if (LastLv3code != item.Lv3Code)
+                if (lastLv3Code != item.Lv3Code)
                 {
                     // A batch is cut only when a new case begins, so a case's rows are never
                     // split; count is cases, not rows. With 6 boxes per case, 100 cases means 600
@@ -285,7 +285,7 @@ namespace GarlaZa.DK
                         packingRelationDatas.Clear();
                         count = 0;
                     }
-                    LastLv3code = item.Lv3Code;
+                    lastLv3Code = item.Lv3Code;
                     count++;
                 }
                 Lv2Code.Add(item.Lv2Code);
@@ -312,24 +312,24 @@ namespace GarlaZa.DK
         /// <summary>
         /// 三级十二条码关系上传
         /// </summary>
-        private static void UpLaodLv2Lv3Data()
+        private static void UpLoadLv2Lv3Data()
         {
             // The same case-bounded batching as the three-level upload, but without item codes, so
             // pcode is left unset.
-            Model.SC_Lv2Lv3Table[] sC_Lv2Lv3Tables = new BLL.SC_Lv2Lv3Table(DBType).GetModelList_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1");
-            if (sC_Lv2Lv3Tables == null || sC_Lv2Lv3Tables.Length == 0)
+            Model.SC_Lv2Lv3Table[] lv2Lv3Rows = new BLL.SC_Lv2Lv3Table(DBType).GetModelList_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1");
+            if (lv2Lv3Rows == null || lv2Lv3Rows.Length == 0)
             {//只对未上传的数据进行处理
                 MessageEvent?.Invoke("本地未查询到批次:" + batchNO + "的未上传数据！");
                 return;
             }
             int count = 0;
             int uploadCount = 0;
-            string LastLv3code = "";
+            string lastLv3Code = "";
             List<string> Lv2Code = new List<string>();
             List<InterfaceDockingSyranix.PackingRelationData> packingRelationDatas = new List<InterfaceDockingSyranix.PackingRelationData>();
-            foreach (Model.SC_Lv2Lv3Table item in sC_Lv2Lv3Tables)
+            foreach (Model.SC_Lv2Lv3Table item in lv2Lv3Rows)
             {
-                if (LastLv3code != item.Lv3Code)
+                if (lastLv3Code != item.Lv3Code)
                 {
                     // As above: cut before the 101st case, so each call carries whole cases.
                     if (count >= 100)
@@ -351,7 +351,7 @@ namespace GarlaZa.DK
                         packingRelationDatas.Clear();
                         count = 0;
                     }
-                    LastLv3code = item.Lv3Code;
+                    lastLv3Code = item.Lv3Code;
                     count++;
                 }
                 Lv2Code.Add(item.Lv2Code);

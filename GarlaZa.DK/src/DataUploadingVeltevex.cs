@@ -104,7 +104,7 @@ namespace GarlaZa.DK
                     // groups of 50 and does not use it. A zero divisor throws.
                     Lv1GradePackageNumbers = Convert.ToInt32(sub[0]) / Convert.ToInt32(sub[1]);
                     MessageEvent?.Invoke("正在上传关联数据..");
-                    UpLaodLv1Lv2DataToService();
+                    UpLoadLv1Lv2DataToService();
                     MessageEvent?.Invoke("关联数据上传完成..");
                     // The database is compacted even when every batch failed, because upload
                     // failures are only reported through messages.
@@ -127,13 +127,13 @@ namespace GarlaZa.DK
         /// <summary>
         /// 二级十条码关系上传
         /// </summary>
-        private static void UpLaodLv1Lv2DataToService()
+        private static void UpLoadLv1Lv2DataToService()
         {
             // Team and product codes in each request come from the work order; without it nothing
             // is sent.
             Model.GD_WorkOrder workOrder = new BLL.GD_WorkOrder(DBType).GetCodeModels_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "'");
-            string[] sC_Lv1Lv2s = new BLL.SC_Lv1Lv2Table(DBType).Get_Lv1Code_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1");
-            if (sC_Lv1Lv2s == null || sC_Lv1Lv2s.Length == 0 || workOrder == null)
+            string[] pendingLv1Codes = new BLL.SC_Lv1Lv2Table(DBType).Get_Lv1Code_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1");
+            if (pendingLv1Codes == null || pendingLv1Codes.Length == 0 || workOrder == null)
             {//只对未上传的数据进行处理
                 MessageEvent?.Invoke("本地未查询到工单:" + orderNO + "的未上传数据！");
                 return;
@@ -144,17 +144,17 @@ namespace GarlaZa.DK
             int uploadCount = 0;
             StringBuilder sb = new StringBuilder();
             InterfaceDockingEldeto.PackingRelationEntity packingRelationEntity;
-            for (int i = 0; i < sC_Lv1Lv2s.Length; i++)
+            for (int i = 0; i < pendingLv1Codes.Length; i++)
             {
-                lv1Code.Add(sC_Lv1Lv2s[i]);
+                lv1Code.Add(pendingLv1Codes[i]);
                 if (first)
                 {
-                    sb.Append(sC_Lv1Lv2s[i]);
+                    sb.Append(pendingLv1Codes[i]);
                     first = false;
                 }
                 else
                 {
-                    sb.AppendFormat(",{0}", sC_Lv1Lv2s[i]);
+                    sb.AppendFormat(",{0}", pendingLv1Codes[i]);
                 }
                 // A batch is sent at exactly 50 item codes; the second condition is always true
                 // once the first is.

@@ -87,8 +87,8 @@ namespace GarlaZa.DK
         {
             exitJob = true;
             Reference.ProductInfo productInfo = Reference.ProductManager.SelectDataById(productID);
-            Model.GD_WorkOrder gD_WorkOrder = new BLL.GD_WorkOrder(DBType).GetCodeModels_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "'");
-            if (productInfo != null && productInfo.Id != null && gD_WorkOrder != null)
+            Model.GD_WorkOrder workOrder = new BLL.GD_WorkOrder(DBType).GetCodeModels_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "'");
+            if (productInfo != null && productInfo.Id != null && workOrder != null)
             {
                 string[] sub = productInfo.RelationPackages.Split(':');
                 if (sub.Length < 2)
@@ -102,7 +102,7 @@ namespace GarlaZa.DK
                 {
                     // The work order is sent before the code relations; its failure is reported
                     // but does not stop the relation upload.
-                    UpLoadWorkOrder(gD_WorkOrder);
+                    UpLoadWorkOrder(workOrder);
                     // Integer division of the "a:b" ratio; a zero or non-numeric part ends the run
                     // as a failed one.
                     Lv1GradePackageNumbers = Convert.ToInt32(sub[0]) / Convert.ToInt32(sub[1]);
@@ -169,8 +169,8 @@ namespace GarlaZa.DK
         {
             // Sorted by box code so all items of one box are adjacent; the grouping below relies
             // on this order.
-            Model.SC_Lv1Lv2Table[] sC_Lv1Lv2s = new BLL.SC_Lv1Lv2Table(DBType).GetModelList_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1 order by Lv2Code");
-            if (sC_Lv1Lv2s == null || sC_Lv1Lv2s.Length == 0)
+            Model.SC_Lv1Lv2Table[] rows = new BLL.SC_Lv1Lv2Table(DBType).GetModelList_FromStrWhere(" OrderSN='" + orderSN.Replace("'", "''") + "' and UpLoadState!=1 order by Lv2Code");
+            if (rows == null || rows.Length == 0)
             {//只对未上传的数据进行处理
                 MessageEvent?.Invoke("本地未查询到工单:" + orderNO + "的未上传数据！");
                 return;
@@ -178,37 +178,37 @@ namespace GarlaZa.DK
             /***二级瓶码与三级箱码十条码关系上传***/
             List<InterfaceDockingWelteno.UploadQrCodeCmd> uploadQrCodeCmds = new List<InterfaceDockingWelteno.UploadQrCodeCmd>();
             List<InterfaceDockingWelteno.UploadQrCodeCmd> uploadQrCodeCmdsBox = new List<InterfaceDockingWelteno.UploadQrCodeCmd>();
-            // Lv2Code is the box now being collected, i20 counts the calls made, and i21 counts
-            // the items in the current box. lv1Sent holds the items of accepted boxes, marked once
-            // the box records are accepted too.
-            List<string> lv1Code = new List<string>(); List<string> lv1Sent = new List<string>(); string Lv2Code = "";int i20 = 0;int i21 = 0;
-            for (int i = 0; i < sC_Lv1Lv2s.Length; i++)
+            // lv2Code is the box now being collected, uploadCount counts the calls made, and
+            // itemCount counts the items in the current box. lv1Sent holds the items of accepted
+            // boxes, marked once the box records are accepted too.
+            List<string> lv1Code = new List<string>(); List<string> lv1Sent = new List<string>(); string lv2Code = "";int uploadCount = 0;int itemCount = 0;
+            for (int i = 0; i < rows.Length; i++)
             {
-                Model.SC_Lv1Lv2Table item = sC_Lv1Lv2s[i];
-                if (Lv2Code=="") { Lv2Code=item.Lv2Code; }
+                Model.SC_Lv1Lv2Table item = rows[i];
+                if (lv2Code=="") { lv2Code=item.Lv2Code; }
                 // A new box code means the previous box is complete, so its items are sent in one
                 // call before the current row is added.
-                if (item.Lv2Code!= Lv2Code)
+                if (item.Lv2Code!= lv2Code)
                 {
                     bool result = InterfaceDockingWelteno.UpLoadProduction(webserviceUrl, uploadQrCodeCmds.ToArray(), out string info);
-                    i20++;
+                    uploadCount++;
                     if (result)
                     {
-                        MessageEvent?.Invoke(string.Format("第{0}次数据上传成功..", i20));
+                        MessageEvent?.Invoke(string.Format("第{0}次数据上传成功..", uploadCount));
                         // The box record is queued only when its items were accepted;
                         // child_relation carries that box's item count, and the rest comes from
                         // the box's own last row, not from the next box's first.
                         uploadQrCodeCmdsBox.Add(new InterfaceDockingWelteno.UploadQrCodeCmd
                         {
-                            orderno = sC_Lv1Lv2s[i - 1].OrderNo,
-                            batchno = sC_Lv1Lv2s[i - 1].BatchNo,
-                            product_code = sC_Lv1Lv2s[i - 1].ProductCode,
-                            qrcode = Lv2Code,
+                            orderno = rows[i - 1].OrderNo,
+                            batchno = rows[i - 1].BatchNo,
+                            product_code = rows[i - 1].ProductCode,
+                            qrcode = lv2Code,
                             packing_unit_levle = 2,
-                            child_relation = i21,
+                            child_relation = itemCount,
                             parent_qrcode = "",
                             create_user = "",
-                            produce_time = sC_Lv1Lv2s[i - 1].CodeDate.ToString("yyyy-MM-dd HH:mm:ss")
+                            produce_time = rows[i - 1].CodeDate.ToString("yyyy-MM-dd HH:mm:ss")
                         });
                         uploadQrCodeCmds.Clear();
                         if (lv1Code.Count > 0)
@@ -219,14 +219,14 @@ namespace GarlaZa.DK
                     }
                     else
                     {
-                        MessageEvent?.Invoke(string.Format("第{0}次数据上传失败,原因为：", i20) + info);
+                        MessageEvent?.Invoke(string.Format("第{0}次数据上传失败,原因为：", uploadCount) + info);
                         uploadQrCodeCmds.Clear();
                         lv1Code.Clear();
                     }
                     // Resetting the box here, not inside the success branch, means a failed box is
                     // dropped and the next one starts clean.
-                    Lv2Code = item.Lv2Code;
-                    i21 = 0;
+                    lv2Code = item.Lv2Code;
+                    itemCount = 0;
                 }
                 lv1Code.Add(item.Lv1Code);
                 uploadQrCodeCmds.Add(new InterfaceDockingWelteno.UploadQrCodeCmd
@@ -241,24 +241,24 @@ namespace GarlaZa.DK
                     create_user = "",
                     produce_time = item.CodeDate.ToString("yyyy-MM-dd HH:mm:ss")
                 });
-                i21++;
+                itemCount++;
                 // The last row closes the final box, since no following box code will trigger the
                 // send above.
-                if (i+1== sC_Lv1Lv2s.Length)
+                if (i+1== rows.Length)
                 {
                     bool result = InterfaceDockingWelteno.UpLoadProduction(webserviceUrl, uploadQrCodeCmds.ToArray(), out string info);
-                    i20++;
+                    uploadCount++;
                     if (result)
                     {
-                        MessageEvent?.Invoke(string.Format("第{0}次数据上传成功..", i20));
+                        MessageEvent?.Invoke(string.Format("第{0}次数据上传成功..", uploadCount));
                         uploadQrCodeCmdsBox.Add(new InterfaceDockingWelteno.UploadQrCodeCmd
                         {
                             orderno = item.OrderNo,
                             batchno = item.BatchNo,
                             product_code = item.ProductCode,
-                            qrcode = Lv2Code,
+                            qrcode = lv2Code,
                             packing_unit_levle = 2,
-                            child_relation = i21,
+                            child_relation = itemCount,
                             parent_qrcode = "",
                             create_user = "",
                             produce_time = item.CodeDate.ToString("yyyy-MM-dd HH:mm:ss")
@@ -272,7 +272,7 @@ namespace GarlaZa.DK
                     }
                     else
                     {
-                        MessageEvent?.Invoke(string.Format("第{0}次数据上传失败,原因为：", i20) + info);
+                        MessageEvent?.Invoke(string.Format("第{0}次数据上传失败,原因为：", uploadCount) + info);
                         uploadQrCodeCmds.Clear();
                         lv1Code.Clear();
                     }
@@ -284,7 +284,7 @@ namespace GarlaZa.DK
             {
                 if (InterfaceDockingWelteno.UpLoadProduction(webserviceUrl, uploadQrCodeCmdsBox.ToArray(), out string info))
                 {
-                    MessageEvent?.Invoke(string.Format("箱码数据上传成功.."));
+                    MessageEvent?.Invoke("箱码数据上传成功..");
                     new BLL.SC_Lv1Lv2Table(DBType).UpdateUpLoadStateByLv1Code(true, lv1Sent);
                 }
                 else

@@ -97,7 +97,7 @@ namespace GarlaZa.DK
                     Lv1GradePackageNumbers = Convert.ToInt32(ratios[0]) / Convert.ToInt32(ratios[1]);
                     Lv2GradePackageNumbers = Convert.ToInt32(ratios[0]) / Convert.ToInt32(ratios[1]);
                     MessageEvent?.Invoke("正在上传关联数据..");
-                    UpLaodLv2Lv3DataToZALDARIA(Lv1GradePackageNumbers, Lv2GradePackageNumbers);                 
+                    UpLoadLv2Lv3DataToZALDARIA(Lv1GradePackageNumbers, Lv2GradePackageNumbers);                 
                     MessageEvent?.Invoke("关联数据上传完成..");
                 }else
                 if (ratios.Length == 3)
@@ -105,7 +105,7 @@ namespace GarlaZa.DK
                     Lv1GradePackageNumbers = Convert.ToInt32(ratios[0]) / Convert.ToInt32(ratios[1]);
                     Lv2GradePackageNumbers = Convert.ToInt32(ratios[1]) / Convert.ToInt32(ratios[2]);
                     MessageEvent?.Invoke("正在上传关联数据..");                    
-                    UpLaodLv2Lv3DataToZALDARIA(Lv1GradePackageNumbers, Lv2GradePackageNumbers);
+                    UpLoadLv2Lv3DataToZALDARIA(Lv1GradePackageNumbers, Lv2GradePackageNumbers);
                     MessageEvent?.Invoke("关联数据上传完成..");
                 }
                 else
@@ -136,7 +136,7 @@ namespace GarlaZa.DK
         /// <summary>
         /// 小箱至中箱数据上传
         /// </summary>
-        private static void UpLaodLv1Lv2Lv3DataToZALDARIA(int Lv1Ratio,int Lv2Ratio)
+        private static void UpLoadLv1Lv2Lv3DataToZALDARIA(int Lv1Ratio,int Lv2Ratio)
         {
             BLL.SC_SummaryTable table2 = new BLL.SC_SummaryTable(DBType);
             //由箱号查询中箱号
@@ -273,7 +273,7 @@ namespace GarlaZa.DK
         /// <summary>
         /// 中箱至大箱数据上传
         /// </summary>
-        private static void UpLaodLv2Lv3DataToZALDARIA(int Lv1Ratio, int Lv2Ratio)
+        private static void UpLoadLv2Lv3DataToZALDARIA(int Lv1Ratio, int Lv2Ratio)
         {       
             BLL.SC_Lv2Lv3Table table2 = new BLL.SC_Lv2Lv3Table(DBType);
             //由箱号查询中箱号

@@ -79,15 +79,15 @@ namespace GarlaZa.DK
                 {
                     // Only a body code of exactly 200 counts as success. info always receives the
                     // server's msg.
-                    bool flag = response.code == 200;
+                    bool success = response.code == 200;
                     // Success with null data returns true while both arrays remain null.
-                    if (flag && response.data != null)
+                    if (success && response.data != null)
                     {
                         agent = response.data.agent;
                         product = response.data.product;
                     }
                     info = response.msg;
-                    return flag;
+                    return success;
                 }
                 else
                 {

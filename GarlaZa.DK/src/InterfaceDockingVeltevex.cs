@@ -83,15 +83,15 @@ namespace GarlaZa.DK
                 {
                     // Success is code 200 in the body. The message is returned as info whether the
                     // call succeeds or fails.
-                    bool flag = response.code == 200;
+                    bool success = response.code == 200;
                     // A 200 reply with null data returns true while both arrays remain null.
-                    if (flag && response.data != null)
+                    if (success && response.data != null)
                     {
                         agent = response.data.agent;
                         product = response.data.product;
                     }
                     info = response.msg;
-                    return flag;
+                    return success;
                 }
                 else
                 {

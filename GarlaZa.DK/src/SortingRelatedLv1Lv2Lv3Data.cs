@@ -5,7 +5,8 @@ using System.Threading;
 using GarlaZa.DB;
 using GarlaZa.Reference;
 using System.Data;
-using HandyFrame; using System.Data.SQLite;
+using HandyFrame;
+using System.Data.SQLite;
 
 namespace GarlaZa.DK
 {
@@ -61,14 +62,14 @@ namespace GarlaZa.DK
                 MessageEvent?.Invoke("工单序列:" + orderSN + ";工单编号:" + orderNO);
                 MessageEvent?.Invoke("找到待整理的数据:" + dt.Rows.Count.ToString());
                 MessageEvent?.Invoke("开始保存数据");
-                int cnt = AddSC_SummaryTableByList(dt);
-                MessageEvent?.Invoke("数据保存完成:" + cnt.ToString());
+                int saved = AddSC_SummaryTableByList(dt);
+                MessageEvent?.Invoke("数据保存完成:" + saved.ToString());
                 // The source rows are deleted only when every row was inserted; a partial insert,
                 // or -1 on error, keeps the source rows.
-                if (cnt == dt.Rows.Count)
+                if (saved == dt.Rows.Count)
                 {
-                    bool d = DeleteDataStateByLv2Code(dt);
-                    MessageEvent?.Invoke("删除已整理的数据内容:" + d.ToString());
+                    bool deleted = DeleteDataStateByLv2Code(dt);
+                    MessageEvent?.Invoke("删除已整理的数据内容:" + deleted.ToString());
                 }
             }
             else
