@@ -302,9 +302,7 @@ namespace GarlaZa.DK
         /// </summary>
         private static string Encryption(string token, string inTime, string key = "YOUR_SIGN_KEY")
         {
-            string EncryptionValue = RequestHelpers.MD5Encrypt(token + inTime + key, 32); ;
-            return EncryptionValue;
-            
+            return RequestHelpers.MD5Encrypt(token + inTime + key, 32);
         }
 
         #region 返回码定义
