@@ -136,8 +136,8 @@ namespace GarlaZa.Reference
                         comb.Items.Clear();
                         // Quotes are doubled before the text is placed in the LIKE pattern. For
                         // example, O'B becomes O''B.
-                        DataTable dtlike = ProductDB.SelectTable(fileName, " Id like '%" + EscapeSql(comb.Text) + "%'");
-                        foreach (DataRow row in dtlike.Rows)
+                        DataTable matches = ProductDB.SelectTable(fileName, " Id like '%" + EscapeSql(comb.Text) + "%'");
+                        foreach (DataRow row in matches.Rows)
                         {
                             info.Id = row["Id"].ToString();
                             info.Name = row["Name"].ToString();
@@ -212,8 +212,8 @@ namespace GarlaZa.Reference
                     {
                         comb.Items.Clear();
                         // Matches when either the Id or the Name contains the typed text.
-                        DataTable dtlike = ProductDB.SelectTable(fileName, " Id like '%" + EscapeSql(comb.Text) + "%' or  Name like '%" + EscapeSql(comb.Text) + "%'");
-                        foreach (DataRow row in dtlike.Rows)
+                        DataTable matches = ProductDB.SelectTable(fileName, " Id like '%" + EscapeSql(comb.Text) + "%' or  Name like '%" + EscapeSql(comb.Text) + "%'");
+                        foreach (DataRow row in matches.Rows)
                         {
                             dy_Based_Parameters.Id = row["Id"].ToString();
                             dy_Based_Parameters.Name = row["Name"].ToString();

@@ -154,8 +154,8 @@ namespace GarlaZa.Reference
                         box.Items.Clear();
                         // Single quotes are doubled, but % and _ typed by the user still act as
                         // LIKE wildcards.
-                        DataTable curdTable = WorkTeamDB.SelectTable(fileName, " Id like '%" + EscapeSql(box.Text) + "%'");
-                        foreach (DataRow row in curdTable.Rows)
+                        DataTable matches = WorkTeamDB.SelectTable(fileName, " Id like '%" + EscapeSql(box.Text) + "%'");
+                        foreach (DataRow row in matches.Rows)
                         {
                             info.Id = row["Id"].ToString();
                             info.Name = row["Name"].ToString();
@@ -236,8 +236,8 @@ namespace GarlaZa.Reference
                     {
                         box.Items.Clear();
                         // Matches text anywhere in either Id or Name.
-                        DataTable curdTable = WorkTeamDB.SelectTable(fileName, " Id like '%" + EscapeSql(box.Text) + "%' or  Name like '%" + EscapeSql(box.Text) + "%'");
-                        foreach (DataRow row in curdTable.Rows)
+                        DataTable matches = WorkTeamDB.SelectTable(fileName, " Id like '%" + EscapeSql(box.Text) + "%' or  Name like '%" + EscapeSql(box.Text) + "%'");
+                        foreach (DataRow row in matches.Rows)
                         {
                             info.Id = row["Id"].ToString();
                             info.Name = row["Name"].ToString();
